@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace EVVONEX.Core
+{
+    /// <summary>
+    /// 游戏设置，读取 Resources/Config/settings (每行 "键\t值")。
+    /// </summary>
+    public class GameSetting
+    {
+        private static Dictionary<string, string> settings;
+
+        public static string Get(string key)
+        {
+            if (settings == null)
+            {
+                settings = new Dictionary<string, string>();
+                TextAsset asset = Resources.Load("Config/settings") as TextAsset;
+                foreach (string line in asset.text.Split('\n'))
+                {
+                    string[] row = line.TrimEnd('\r').Split('\t');
+                    if (row.Length > 1)
+                    {
+                        settings[row[0]] = row[1];
+                    }
+                }
+            }
+            string value;
+            settings.TryGetValue(key, out value);
+            return value;
+        }
+    }
+}

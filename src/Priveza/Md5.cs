@@ -1,0 +1,23 @@
+using System.Security.Cryptography;
+using System.Text;
+
+namespace Priveza
+{
+    public static class Md5
+    {
+        public static bool NeedMD5 = false;
+
+        /// <summary>
+        /// 请求签名: UTF-8文本的MD5(小写十六进制)。
+        /// </summary>
+        public static string GetResInfoMd5(string s)
+        {
+            return GetMd5(Encoding.UTF8.GetBytes(s));
+        }
+
+        public static string GetMd5(byte[] bytes)
+        {
+            return System.Convert.ToHexStringLower(MD5.HashData(bytes));
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine: what is attached to a game object.
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        public GameObject gameObject { get; internal set; }
+    }
+
+    public class Behaviour : Component
+    {
+    }
+}

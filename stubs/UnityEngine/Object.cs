@@ -1,0 +1,23 @@
+// Stand-in for the Unity engine: the base of every engine object.
+namespace UnityEngine
+{
+    public class Object
+    {
+        public string name { get; set; }
+
+        /// <summary>
+        /// Destroys a game object with its components, or one component.
+        /// </summary>
+        public static void Destroy(Object obj)
+        {
+            if (obj is GameObject go)
+            {
+                go.DestroyAll();
+            }
+            else if (obj is Component comp && comp.gameObject != null)
+            {
+                comp.gameObject.RemoveComponent(comp);
+            }
+        }
+    }
+}

@@ -1,0 +1,65 @@
+// Stand-in for the Unity engine: loads assets from the Resources folder beside the game.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        private static Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        /// <summary>
+        /// Reads Resources/path.* : .txt gives a TextAsset, .png a Texture; null when absent.
+        /// </summary>
+        public static Object Load(string path)
+        {
+            Object asset;
+            if (loaded.TryGetValue(path, out asset))
+            {
+                return asset;
+            }
+            string fullPath = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+            string dir = Path.GetDirectoryName(fullPath);
+            if (!Directory.Exists(dir))
+            {
+                return null;
+            }
+            foreach (string file in Directory.GetFiles(dir, Path.GetFileName(fullPath) + ".*"))
+            {
+                asset = LoadFile(file);
+                if (asset != null)
+                {
+                    asset.name = Path.GetFileNameWithoutExtension(file);
+                    loaded[path] = asset;
+                    return asset;
+                }
+            }
+            return null;
+        }
+
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            foreach (KeyValuePair<string, Object> pair in loaded)
+            {
+                if (pair.Value == assetToUnload)
+                {
+                    loaded.Remove(pair.Key);
+                    return;
+                }
+            }
+        }
+
+        private static Object LoadFile(string file)
+        {
+            switch (Path.GetExtension(file))
+            {
+                case ".txt":
+                    return new TextAsset(File.ReadAllText(file));
+                case ".png":
+                    return new Texture();
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine: a UI text widget.
+namespace UnityEngine.UI
+{
+    public class Text : Behaviour
+    {
+    }
+}
