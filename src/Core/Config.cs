@@ -1,17 +1,17 @@
 namespace EVVONEX.Core
 {
     /// <summary>
-    /// 全局配置。
+    /// Global settings.
     /// </summary>
     public static class Config
     {
-        // 当前资源版本
+        // current resource version
         public static string version = string.Empty;
-        // 热更目标版本
+        // version the hot update goes to
         public static string targetVersion = string.Empty;
-        // 安装包版本
+        // package version
         public static string packageVersion = string.Empty;
-        // 版本信息第二行(加密,资源加载方式等)
+        // second line of the version info (encryption, load policy ...)
         public static string versionSecondLine = string.Empty;
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace EVVONEX.Core
 {
     /// <summary>
-    /// 日志输出。
+    /// Log output.
     /// </summary>
     public static class CustomDebug
     {

@@ -2,8 +2,8 @@ namespace EVVONEX.Core
 {
     public enum EInfoContainerType
     {
-        Base,   // 持久化目录的info
-        Temp,   // 临时目录的info
-        Cnd,    // 缓存的cdn info
+        Base,   // info of the persistent folder
+        Temp,   // info of the temp folder
+        Cnd,    // cached CDN info
     }
 }

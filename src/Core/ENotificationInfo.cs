@@ -1,20 +1,20 @@
 namespace EVVONEX.Core
 {
     /// <summary>
-    /// 数字通知id。
+    /// Numeric notification ids.
     /// </summary>
     public static class ENotificationInfo
     {
-        public const int atkmodechange = 1001;          // 攻击模式改变, 内容为double
-        public const int ClickNpc = 1002;               // 点击NPC, 内容为NPC的ActorData
-        public const int BossHurt = 1003;               // 击中boss, 内容为BossId
-        public const int BossStoryState = 1004;         // boss剧情状态
-        public const int BossRefreshTimeUpdate = 1005;  // boss刷新时间更新
-        public const int UpdateIfShowHonor = 1006;      // 是否显示称号
+        public const int atkmodechange = 1001;          // attack mode changed, payload a double
+        public const int ClickNpc = 1002;               // NPC clicked, payload its ActorData
+        public const int BossHurt = 1003;               // boss hit, payload its BossId
+        public const int BossStoryState = 1004;         // boss story state
+        public const int BossRefreshTimeUpdate = 1005;  // boss refresh time changed
+        public const int UpdateIfShowHonor = 1006;      // honour display changed
     }
 
     /// <summary>
-    /// 字符串命令。
+    /// String commands.
     /// </summary>
     public static class NoticeCommand
     {

@@ -1,14 +1,14 @@
 namespace EVVONEX.Core
 {
-    // 文件字典对所在的路径类型
+    // where a FileInfoDicPair's files are
     public enum EPairType
     {
-        InPackage,      // 安装包内
-        Persistent,     // 持久化目录
-        TempPersistent, // 临时下载目录
+        InPackage,      // in the package
+        Persistent,     // the persistent folder
+        TempPersistent, // the temp download folder
     }
 
-    // 资源在文件字典对中的状态
+    // how an entry stands in a FileInfoDicPair
     public enum EResPathType
     {
         None,

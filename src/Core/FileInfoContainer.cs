@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace EVVONEX.Core
 {
     /// <summary>
-    /// 相对路径长度相同(模31)的文件信息容器。
+    /// Bucket of entries whose relative paths have the same length modulo 31.
     /// </summary>
     public class FileInfoContainer
     {
@@ -26,7 +26,7 @@ namespace EVVONEX.Core
         }
 
         /// <summary>
-        /// same: 路径和MD5都相同; samePath: 路径相同MD5不同。
+        /// same: same path and MD5; samePath: same path, another MD5.
         /// </summary>
         public EFileInfoDataEqualType Contain(FileInfoData fileInfoData)
         {

@@ -1,14 +1,14 @@
 namespace EVVONEX.Core
 {
     /// <summary>
-    /// 一个热更文件的信息。
+    /// One hot-update file entry.
     /// </summary>
     public class FileInfoData
     {
         private string relatePath;
         private string md5;
         private EResType resType;
-        // 下载失败次数
+        // failed downloads
         private int failtureTime = 0;
 
         public FileInfoData(string relatePath, string md5, EResType resType)
@@ -51,7 +51,7 @@ namespace EVVONEX.Core
         }
 
         /// <summary>
-        /// 记录一次下载结果，失败时累计失败次数。
+        /// Records a download result; a failure adds one to FailtureTime.
         /// </summary>
         public void SetFinishState(bool isFinish)
         {
@@ -65,7 +65,7 @@ namespace EVVONEX.Core
     public enum EResType
     {
         None,
-        Hot,    // 热更资源
-        Op,     // 可选资源
+        Hot,    // hot-update file
+        Op,     // optional file
     }
 }

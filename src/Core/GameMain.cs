@@ -3,7 +3,7 @@ using UnityEngine;
 namespace EVVONEX.Core
 {
     /// <summary>
-    /// 游戏主循环，热更结束进入游戏时添加。
+    /// The game's main loop, added when the hot update ends and the game is entered.
     /// </summary>
     public class GameMain : MonoBehaviour
     {

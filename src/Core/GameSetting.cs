@@ -4,7 +4,7 @@ using UnityEngine;
 namespace EVVONEX.Core
 {
     /// <summary>
-    /// 游戏设置，读取 Resources/Config/settings (每行 "键\t值")。
+    /// Game settings, read from Resources/Config/settings (one "key\tvalue" a line).
     /// </summary>
     public class GameSetting
     {

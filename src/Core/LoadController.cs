@@ -6,7 +6,7 @@ using UnityEngine.Networking;
 namespace EVVONEX.Core
 {
     /// <summary>
-    /// 文件加载，本地路径或http地址。
+    /// Loads files from a local path or an http(s) URL.
     /// </summary>
     public class LoadController : MonoBehaviour
     {
@@ -25,7 +25,7 @@ namespace EVVONEX.Core
         }
 
         /// <summary>
-        /// 回调在之后的帧收到文件内容，失败时为null。
+        /// The callback gets the bytes, or null on failure, on a later frame.
         /// </summary>
         public void LoadTextContentFileAsset(string path, BaseDelegate<string, object> callback)
         {

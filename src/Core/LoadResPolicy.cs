@@ -3,7 +3,8 @@ using System.IO;
 namespace EVVONEX.Core
 {
     /// <summary>
-    /// 热更文件记录: 安装包内、持久化目录和临时下载目录各一个文件字典对。
+    /// Hot-update bookkeeping: one FileInfoDicPair each for the package, the persistent folder and
+    /// the temp download folder.
     /// </summary>
     public static class LoadResPolicy
     {
@@ -12,7 +13,7 @@ namespace EVVONEX.Core
         private static FileInfoDicPair tempPersistentPair = new FileInfoDicPair(EPairType.TempPersistent);
         private static PolicyType policy = PolicyType.FileAndTemp;
 
-        // 最近一次取得的cdn info内容
+        // the last CDN info content
         public static string hotinfofromsevContent;
 
         public static void ReadPairFileData(EPairType pairType, string content)
@@ -21,7 +22,8 @@ namespace EVVONEX.Core
         }
 
         /// <summary>
-        /// cdn的可选资源列表记入持久化信息，MD5变了的旧文件被删除。
+        /// Records the CDN's optional list in the persistent info; a stale file whose MD5 changed is
+        /// deleted.
         /// </summary>
         public static void AnalyseOptionalList(FileInfoDic list)
         {
@@ -32,7 +34,7 @@ namespace EVVONEX.Core
         }
 
         /// <summary>
-        /// 下载本地还没有的可选资源到持久化目录。
+        /// Downloads the optional files not yet on disk into the persistent folder.
         /// </summary>
         public static void OnLoadOptionalRes()
         {
@@ -59,7 +61,7 @@ namespace EVVONEX.Core
         }
 
         /// <summary>
-        /// 删除持久化目录中不再需要的热更资源及其记录。
+        /// Drops a hot file no longer needed from the persistent info and the disk.
         /// </summary>
         public static void RemovePersistentHotResInfo(FileInfoData fileInfoData)
         {
@@ -68,7 +70,7 @@ namespace EVVONEX.Core
         }
 
         /// <summary>
-        /// 临时目录中下载好的热更资源记入持久化信息。
+        /// Records the files downloaded into the temp folder in the persistent info.
         /// </summary>
         public static void SaveTempToPersistent()
         {
@@ -105,7 +107,7 @@ namespace EVVONEX.Core
         }
 
         /// <summary>
-        /// 删除临时目录及其信息。
+        /// Deletes the temp folder and its info.
         /// </summary>
         public static void OnDestroyTempPersistInfo()
         {
@@ -127,7 +129,7 @@ namespace EVVONEX.Core
         }
     }
 
-    // 资源加载方式
+    // resource load policy
     public enum PolicyType
     {
         FileAndTemp,

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace EVVONEX.Core
 {
     /// <summary>
-    /// 消息中心: 带内容的数字通知和字符串命令两个通道。
+    /// Event bus: numeric notifications with a payload, and string commands.
     /// </summary>
     public class NotificationManager
     {
@@ -68,7 +68,7 @@ namespace EVVONEX.Core
             }
         }
 
-        // 高优先级的监听者先收到
+        // higher priority listeners are called first
         private static void Add<K, T>(Dictionary<K, List<KeyValuePair<T, EListenerPriority>>> dic, K key, T handler, EListenerPriority priority)
         {
             List<KeyValuePair<T, EListenerPriority>> list;

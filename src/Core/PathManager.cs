@@ -3,18 +3,18 @@ using UnityEngine;
 namespace EVVONEX.Core
 {
     /// <summary>
-    /// 路径和地址。
+    /// Paths and addresses.
     /// </summary>
     public static class PathManager
     {
-        // php版本服务地址
+        // version service URL
         public static string DKMPHPPort = GameSetting.Get("php_url");
-        // 资源服务器地址(php返回)
+        // file server base URL (from the version service)
         public static string DKMPHPAdress;
-        // cdn可选资源信息地址(php返回)
+        // CDN opinfo URL (from the version service)
         public static string OpInfoUrl;
 
-        // 持久化资源目录
+        // downloaded resources
         public static string BaseInfoPath
         {
             get
@@ -23,7 +23,7 @@ namespace EVVONEX.Core
             }
         }
 
-        // 热更临时下载目录
+        // temp download folder of the hot update
         public static string TempInfoPath
         {
             get
@@ -42,13 +42,13 @@ namespace EVVONEX.Core
             return TempInfoPath + "info.txt";
         }
 
-        // 缓存的cdn info
+        // cached CDN info
         public static string CndHotInfo()
         {
             return BaseInfoPath + "cndinfo.txt";
         }
 
-        // 安装包内的文件
+        // a file shipped in the package
         public static string GetDataDownPath(string fileName)
         {
             return Application.streamingAssetsPath + "/" + fileName;

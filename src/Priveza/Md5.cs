@@ -8,7 +8,7 @@ namespace Priveza
         public static bool NeedMD5 = false;
 
         /// <summary>
-        /// 请求签名: UTF-8文本的MD5(小写十六进制)。
+        /// Request signature: MD5 of the UTF-8 text, lower-case hex.
         /// </summary>
         public static string GetResInfoMd5(string s)
         {
