@@ -5,7 +5,12 @@ namespace UnityEngine
 {
     public sealed class GameObject : Object
     {
+        // live game objects, for Find
+        private static List<GameObject> all = new List<GameObject>();
+
         private List<Component> components = new List<Component>();
+        private Transform trans;
+        private bool active = true;
 
         public GameObject() : this("New Game Object")
         {
@@ -14,6 +19,40 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
+            trans = new Transform();
+            trans.name = name;
+            trans.gameObject = this;
+            all.Add(this);
+        }
+
+        public Transform transform
+        {
+            get { return trans; }
+        }
+
+        public bool activeSelf
+        {
+            get { return active; }
+        }
+
+        public void SetActive(bool value)
+        {
+            active = value;
+        }
+
+        /// <summary>
+        /// The first active game object with this name, or null.
+        /// </summary>
+        public static GameObject Find(string name)
+        {
+            foreach (GameObject go in all)
+            {
+                if (go.active && go.name == name)
+                {
+                    return go;
+                }
+            }
+            return null;
         }
 
         /// <summary>
@@ -54,6 +93,7 @@ namespace UnityEngine
 
         internal void DestroyAll()
         {
+            all.Remove(this);
             foreach (Component comp in components.ToArray())
             {
                 RemoveComponent(comp);

@@ -1,0 +1,10 @@
+namespace EVVONEX.Core
+{
+    public class OnLinePlayerData : ActorData
+    {
+        public OnLinePlayerData()
+        {
+            ActorType = EActorType.OnLinePlayer;
+        }
+    }
+}
