@@ -9,10 +9,16 @@ namespace EVVONEX.Core
     {
         private void Start()
         {
+            BattleTargetManager.Instance.Init();
+            SimulateCatchManager.Instance.Init();
+            LevelManager.Instance.EnterDup(int.Parse(GameSetting.Get("first_map")));
         }
 
         private void Update()
         {
+            ActorManager.Instance.Update();
+            BattleTargetManager.Instance.Update();
+            SimulateCatchManager.Instance.Update();
         }
     }
 }

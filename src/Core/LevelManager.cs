@@ -1,0 +1,105 @@
+using System;
+using CusProtobuf;
+
+namespace EVVONEX.Core
+{
+    /// <summary>
+    /// The map the player is in.
+    /// </summary>
+    public class LevelManager
+    {
+        private static LevelManager instance;
+        private int currentDupID;
+        private bool isRunning;
+        private DupConfigECont config;
+
+        public static LevelManager Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new LevelManager();
+                }
+                return instance;
+            }
+        }
+
+        public int CurrentDupID
+        {
+            get { return currentDupID; }
+        }
+
+        /// <summary>
+        /// False while a map is loading.
+        /// </summary>
+        public bool IsRunning
+        {
+            get { return isRunning; }
+        }
+
+        /// <summary>
+        /// The current map's config row, or null.
+        /// </summary>
+        public DupConfigECont dupConfig
+        {
+            get { return config; }
+        }
+
+        public int DupGroup
+        {
+            get
+            {
+                if (config == null)
+                {
+                    return 0;
+                }
+                return (int)config.dupGroup;
+            }
+        }
+
+        public EdupTypeECont CurDupType
+        {
+            get
+            {
+                if (config == null)
+                {
+                    return EdupTypeECont.City;
+                }
+                return config.dupType;
+            }
+        }
+
+        public int PVPType
+        {
+            get
+            {
+                if (config == null)
+                {
+                    return 0;
+                }
+                return config.pvpType;
+            }
+        }
+
+        /// <summary>
+        /// Enters a map: its config becomes current and the level runs.
+        /// </summary>
+        public void EnterDup(int dupID)
+        {
+            isRunning = false;
+            currentDupID = dupID;
+            config = DupTable.GetDupConfigByID(dupID);
+            GoGC();
+            isRunning = true;
+        }
+
+        /// <summary>
+        /// Frees what the last map left behind.
+        /// </summary>
+        public void GoGC()
+        {
+            GC.Collect();
+        }
+    }
+}
