@@ -7,7 +7,7 @@ namespace EVVONEX.Core
     /// </summary>
     public class TabTarget
     {
-        private const float keepTime = 10f;
+        private const float keepTime = 5f;
 
         private uint guid;
         private float startTime;
