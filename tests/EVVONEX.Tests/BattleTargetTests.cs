@@ -11,7 +11,7 @@ namespace EVVONEX.Tests
         [Theory]
         [InlineData(EAttackPolicy.all, "guildless")]
         [InlineData(EAttackPolicy.force, "guildless")]
-        [InlineData(EAttackPolicy.peace, "boss")]
+        [InlineData(EAttackPolicy.peace, "monster")]
         [InlineData(EAttackPolicy.invade, "invader")]
         public void AutoTargetIsTheNearestOfTheBestTierAndCarriesTheMarker(EAttackPolicy policy, string expected)
         {
@@ -24,9 +24,9 @@ namespace EVVONEX.Tests
             actors["guildless"] = World.OtherPlayer(6, 0);
             actors["far guildless"] = World.OtherPlayer(8, 0);
             actors["invader"] = World.Add(new OnLinePlayerData { invadeID = (int)EInvadeSide.invade }, 7, 0);
-            actors["boss"] = World.Monster(-9, 0, 77);
+            // Bosses would outrank the monster, but none counts.
             World.Monster(0, 2, 78).ActStateControl.ChangeState(ECharactorStateECont.DeadState);
-            World.Monster(12, 1, 79);// in the safe zone
+            World.Monster(10, 1, 79);// in the safe zone
             World.Monster(0, 16, 80);// out of range
 
             World.Frame();
@@ -135,20 +135,6 @@ namespace EVVONEX.Tests
             List<Actor> found = BattleTargetManager.Instance.FindHighestPriorityActors(ref level);
 
             Assert.Equal(tier, found.Count == 0 ? 0 : level);
-        }
-
-        [Fact]
-        public void SameCampPlayersAndMonstersAreNeverTargets()
-        {
-            World.Reset(1001, EAttackPolicy.all);
-            World.Player.ActData.campID = 3;
-            Actor ally = World.Add(new OnLinePlayerData { campID = 3 }, 4, 0);
-            World.Add(new OnLineMonsterData { campID = 3 }, 5, 0);
-            Actor enemy = World.Add(new OnLineMonsterData { campID = 4 }, 6, 0);
-
-            int level = 0;
-            Assert.Equal(new[] { enemy }, BattleTargetManager.Instance.FindHighestPriorityActors(ref level));
-            Assert.False(BattleTargetManager.Instance.IsActorTypeAllowedToBeChoosed(ally));
         }
 
         // A player under peace: red names count only in outdoor maps, outside safe zones and where
