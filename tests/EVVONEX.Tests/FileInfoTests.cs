@@ -13,8 +13,8 @@ namespace EVVONEX.Tests
         public void PairReadsInfoWritesItBackAndReplacesStaleEntries()
         {
             TestDirs.NewPersistent();
-            Config.packageVersion = "7";
-            Config.versionSecondLine = "second";
+            Core.Config.packageVersion = "7";
+            Core.Config.versionSecondLine = "second";
             FileInfoDicPair pair = new FileInfoDicPair(EPairType.Persistent);
             pair.ReadFile(Info);
             FileInfoDicPair temp = new FileInfoDicPair(EPairType.TempPersistent);

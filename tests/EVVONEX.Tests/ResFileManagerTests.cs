@@ -22,7 +22,7 @@ namespace EVVONEX.Tests
         public void CdnListsAreFetchedAndTheHotInfoIsCached()
         {
             TestDirs.NewPersistent();
-            Config.version = "5.0";
+            Core.Config.version = "5.0";
             using (TestHttp http = new TestHttp())
             {
                 http.Files["optional/opinfo.txt"] = "5.0|1\nx\n[op]\no.ab m1\n";
