@@ -70,6 +70,14 @@ namespace EVVONEX.Core
         }
 
         /// <summary>
+        /// Records a file downloaded into the temp folder in the temp info.
+        /// </summary>
+        public static void AddTempPersistentHotRes(FileInfoData fileInfoData)
+        {
+            tempPersistentPair.AddHot(fileInfoData);
+        }
+
+        /// <summary>
         /// Records the files downloaded into the temp folder in the persistent info.
         /// </summary>
         public static void SaveTempToPersistent()

@@ -1,6 +1,9 @@
 // Stand-in for the game's servers: starts them on the addresses of the game's settings file and
 // runs until the process is stopped.
+using System;
+using System.IO;
 using System.Threading;
+using EVVONEX.Core;
 
 namespace Server
 {
@@ -8,6 +11,7 @@ namespace Server
     {
         public static void Main(string[] args)
         {
+            VersionService.Start(PathManager.DKMPHPPort, Path.Combine(AppContext.BaseDirectory, "content"));
             Thread.Sleep(Timeout.Infinite);
         }
     }

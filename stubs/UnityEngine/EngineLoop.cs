@@ -24,7 +24,7 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: Time moves on by a fixed step, then Start (once), Update, the coroutines,
-        /// LateUpdate and OnGUI run on every live script.
+        /// LateUpdate and OnGUI run on every live script; GUI then holds what OnGUI drew.
         /// </summary>
         public static void Step()
         {
@@ -47,6 +47,7 @@ namespace UnityEngine
                 }
             }
             Send(live, "LateUpdate");
+            GUI.BeginFrame();
             Send(live, "OnGUI");
         }
 

@@ -1,0 +1,27 @@
+// Stand-in for the Unity engine: a colour, red, green, blue and alpha from 0 to 1.
+namespace UnityEngine
+{
+    public struct Color
+    {
+        public float r;
+        public float g;
+        public float b;
+        public float a;
+
+        public Color(float r, float g, float b, float a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public static Color white
+        {
+            get
+            {
+                return new Color(1f, 1f, 1f, 1f);
+            }
+        }
+    }
+}
