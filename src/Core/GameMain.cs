@@ -1,3 +1,5 @@
+using System.Net;
+using EVVONEX.Net;
 using UnityEngine;
 
 namespace EVVONEX.Core
@@ -9,10 +11,20 @@ namespace EVVONEX.Core
     {
         private void Start()
         {
+            string host = GameSetting.Get("server_host");
+            IPAddress address;
+            NetworkManager.Instance.SetNeedReconnectState(true);
+            NetworkManager.Instance.Connect(host, int.Parse(GameSetting.Get("server_port")), IPAddress.TryParse(host, out address));
         }
 
         private void Update()
         {
+            NetworkManager.Instance.Update();
+        }
+
+        private void OnApplicationQuit()
+        {
+            NetworkManager.Instance.OnApplicationQuit();
         }
     }
 }

@@ -8,6 +8,7 @@ namespace Server
     {
         public static void Main(string[] args)
         {
+            GameServer.Start(int.Parse(EVVONEX.Core.GameSetting.Get("server_port")));
             Thread.Sleep(Timeout.Infinite);
         }
     }
