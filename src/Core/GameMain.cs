@@ -1,3 +1,5 @@
+using System.Net;
+using EVVONEX.Net;
 using UnityEngine;
 
 namespace EVVONEX.Core
@@ -9,6 +11,10 @@ namespace EVVONEX.Core
     {
         private void Start()
         {
+            string host = GameSetting.Get("server_host");
+            IPAddress address;
+            NetworkManager.Instance.SetNeedReconnectState(true);
+            NetworkManager.Instance.Connect(host, int.Parse(GameSetting.Get("server_port")), IPAddress.TryParse(host, out address));
             BattleTargetManager.Instance.Init();
             SimulateCatchManager.Instance.Init();
             LevelManager.Instance.EnterDup(int.Parse(GameSetting.Get("first_map")));
@@ -16,9 +22,15 @@ namespace EVVONEX.Core
 
         private void Update()
         {
+            NetworkManager.Instance.Update();
             ActorManager.Instance.Update();
             BattleTargetManager.Instance.Update();
             SimulateCatchManager.Instance.Update();
+        }
+
+        private void OnApplicationQuit()
+        {
+            NetworkManager.Instance.OnApplicationQuit();
         }
     }
 }

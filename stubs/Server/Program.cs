@@ -12,6 +12,7 @@ namespace Server
         public static void Main(string[] args)
         {
             VersionService.Start(PathManager.DKMPHPPort, Path.Combine(AppContext.BaseDirectory, "content"));
+            GameServer.Start(int.Parse(GameSetting.Get("server_port")));
             Thread.Sleep(Timeout.Infinite);
         }
     }
