@@ -13,5 +13,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
+        public bool enabled { get; set; } = true;
     }
 }
