@@ -138,6 +138,19 @@ namespace EVVONEX.Tests
         }
 
         [Fact]
+        public void DamagedResourceIsRepairedByUpdatingAgain()
+        {
+            StartServer(FreeUrl());
+            RunStart();
+            File.WriteAllText(PathManager.BaseInfoPath + "ui/login.ab", "damaged");
+
+            HashSet<string> seen = RunStart();
+
+            Assert.Contains(string.Format(GameTips.Cur_version(), "1.0.0"), seen);
+            Assert.Equal(File.ReadAllBytes(Path.Combine(ContentDir, "hot", "ui", "login.ab")), File.ReadAllBytes(PathManager.BaseInfoPath + "ui/login.ab"));
+        }
+
+        [Fact]
         public void VersionServiceDownIsAskedFourTimesThenAgainFromTheTip()
         {
             string url = FreeUrl();
