@@ -59,7 +59,7 @@ namespace EVVONEX.Tests
         [Fact]
         public void FailedDownloadIsReportedAndLoadedAgainOnOnFailLoad()
         {
-            StartTests.NewPersistent();
+            TestDirs.NewPersistent();
             string url = StartTests.FreeUrl();
             PathManager.DKMPHPAdress = new Uri(new Uri(url), "/res/").ToString();
             byte[] bytes = File.ReadAllBytes(Path.Combine(StartTests.ContentDir, "hot", "ui", "login.ab"));
@@ -70,7 +70,7 @@ namespace EVVONEX.Tests
             bool finished = false;
             dealer.StartLoadRes(queue, () => finished = true, failed.Add);
 
-            StartTests.Step(() => dealer.Update() < 0 || failed.Count > 0);
+            TestDirs.Step(() => dealer.Update() < 0 || failed.Count > 0);
             Assert.Single(failed);
             Assert.Equal(1, failed[0].FailtureTime);
             Assert.Equal(0f, dealer.Update());
@@ -79,7 +79,7 @@ namespace EVVONEX.Tests
             try
             {
                 dealer.OnFailLoad();
-                StartTests.Step(() => dealer.Update() < 0 || finished);
+                TestDirs.Step(() => dealer.Update() < 0 || finished);
             }
             finally
             {

@@ -28,9 +28,9 @@ namespace EVVONEX.Tests
         {
             CustomDebug.Log = o => logs.Add(o.ToString());
             CustomDebug.LogError = o => logs.Add(o.ToString());
-            NewPersistent();
-            Config.version = string.Empty;
-            Config.targetVersion = string.Empty;
+            TestDirs.NewPersistent();
+            Core.Config.version = string.Empty;
+            Core.Config.targetVersion = string.Empty;
         }
 
         public void Dispose()
@@ -38,17 +38,15 @@ namespace EVVONEX.Tests
             CustomDebug.Log = log;
             CustomDebug.LogError = logError;
             UnityEngine.Object.Destroy(main);
+            GameObject game;
+            while ((game = GameObject.Find("GameMain")) != null)
+            {
+                UnityEngine.Object.Destroy(game);
+            }
             if (serverStarted)
             {
                 VersionService.Stop();
             }
-        }
-
-        internal static void NewPersistent()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "evvonex-" + Path.GetRandomFileName());
-            Directory.CreateDirectory(dir);
-            Application.persistentDataPath = dir;
         }
 
         /// <summary>
@@ -62,15 +60,6 @@ namespace EVVONEX.Tests
             url.Port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
             return url.Uri.ToString();
-        }
-
-        internal static void Step(Func<bool> done)
-        {
-            for (int i = 0; i < 2000 && !done(); ++i)
-            {
-                EngineLoop.Step();
-                System.Threading.Thread.Sleep(1);
-            }
         }
 
         private void StartServer(string url)
@@ -91,11 +80,16 @@ namespace EVVONEX.Tests
         private HashSet<string> RunStart()
         {
             UnityEngine.Object.Destroy(main);
+            GameObject game;
+            while ((game = GameObject.Find("GameMain")) != null)
+            {
+                UnityEngine.Object.Destroy(game);
+            }
             logs.Clear();
             HashSet<string> seen = new HashSet<string>();
             main = new GameObject("MainUpdate");
             main.AddComponent<MainUpdate>();
-            Step(() =>
+            TestDirs.Step(() =>
             {
                 seen.UnionWith(GUI.FrameLabels);
                 return Ready();
@@ -158,12 +152,12 @@ namespace EVVONEX.Tests
             main = new GameObject("MainUpdate");
             main.AddComponent<MainUpdate>();
 
-            Step(() => GUI.FrameLabels.Contains(GameTips.PhpFile()));
+            TestDirs.Step(() => GUI.FrameLabels.Contains(GameTips.PhpFile()));
             Assert.Equal(4, logs.FindAll(l => l.Contains("wReq.error")).Count);
 
             StartServer(url);
             GUI.QueueClick(660, 528);   // the confirm button, at 1280x720
-            Step(Ready);
+            TestDirs.Step(Ready);
             Assert.True(Ready());
         }
 
