@@ -23,6 +23,13 @@ namespace UnityEngine
             return new Coroutine();
         }
 
+        // a copy made by Instantiate starts again
+        internal void ResetRun()
+        {
+            started = false;
+            coroutines = new List<IEnumerator>();
+        }
+
         internal void StepCoroutines()
         {
             foreach (IEnumerator routine in coroutines.ToArray())

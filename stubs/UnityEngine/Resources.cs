@@ -10,7 +10,8 @@ namespace UnityEngine
         private static Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
         /// <summary>
-        /// Reads Resources/path.* : .txt gives a TextAsset, .png a Texture; null when absent.
+        /// Reads Resources/path.* : .txt gives a TextAsset, .png a Texture, .prefab a GameObject (see
+        /// GameObject.LoadPrefab); null when absent.
         /// </summary>
         public static Object Load(string path)
         {
@@ -58,6 +59,8 @@ namespace UnityEngine
                     return new TextAsset(File.ReadAllText(file));
                 case ".png":
                     return new Texture();
+                case ".prefab":
+                    return GameObject.LoadPrefab(File.ReadAllText(file));
             }
             return null;
         }

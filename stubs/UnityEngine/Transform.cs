@@ -4,6 +4,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         private Transform parent;
+        private System.Collections.Generic.List<Transform> children = new System.Collections.Generic.List<Transform>();
 
         public Vector3 localPosition { get; set; }
 
@@ -72,9 +73,42 @@ namespace UnityEngine
         {
             Vector3 pos = position;
             Quaternion rot = rotation;
+            if (this.parent != null)
+            {
+                this.parent.children.Remove(this);
+            }
             this.parent = parent;
+            if (parent != null)
+            {
+                parent.children.Add(this);
+            }
             position = pos;
             rotation = rot;
+        }
+
+        public int childCount
+        {
+            get { return children.Count; }
+        }
+
+        public Transform GetChild(int index)
+        {
+            return children[index];
+        }
+
+        /// <summary>
+        /// The direct child with this name, or null.
+        /// </summary>
+        public Transform Find(string name)
+        {
+            foreach (Transform child in children)
+            {
+                if (child.name == name)
+                {
+                    return child;
+                }
+            }
+            return null;
         }
     }
 }
