@@ -1,5 +1,6 @@
 using System.Net;
 using EVVONEX.Net;
+using EVVONEX.UI;
 using UnityEngine;
 
 namespace EVVONEX.Core
@@ -9,6 +10,8 @@ namespace EVVONEX.Core
     /// </summary>
     public class GameMain : MonoBehaviour
     {
+        private FullScreenUIWatcher fullScreenUIWatcher = new FullScreenUIWatcher();
+
         private void Start()
         {
             string host = GameSetting.Get("server_host");
@@ -17,6 +20,7 @@ namespace EVVONEX.Core
             NetworkManager.Instance.Connect(host, int.Parse(GameSetting.Get("server_port")), IPAddress.TryParse(host, out address));
             BattleTargetManager.Instance.Init();
             SimulateCatchManager.Instance.Init();
+            fullScreenUIWatcher.Init();
             LevelManager.Instance.EnterDup(int.Parse(GameSetting.Get("first_map")));
         }
 
@@ -26,6 +30,16 @@ namespace EVVONEX.Core
             ActorManager.Instance.Update();
             BattleTargetManager.Instance.Update();
             SimulateCatchManager.Instance.Update();
+        }
+
+        private void LateUpdate()
+        {
+            HUDManager.Instance.LateUpdate();
+        }
+
+        private void OnDestroy()
+        {
+            fullScreenUIWatcher.Destroy();
         }
 
         private void OnApplicationQuit()

@@ -29,5 +29,13 @@ namespace EVVONEX.Core
             settings.TryGetValue(key, out value);
             return value;
         }
+
+        /// <summary>
+        /// 1 = titles are shown over other players.
+        /// </summary>
+        public static int GetShowTitle()
+        {
+            return int.Parse(Get("show_title"));
+        }
     }
 }

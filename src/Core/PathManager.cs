@@ -53,5 +53,11 @@ namespace EVVONEX.Core
         {
             return Application.streamingAssetsPath + "/" + fileName;
         }
+
+        // asset bundle of a UI atlas, shipped in the package
+        public static string UITexturePath(string atlasName)
+        {
+            return GetDataDownPath("ui/" + atlasName + ".ab");
+        }
     }
 }

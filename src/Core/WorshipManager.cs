@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using CusProtobuf;
+
 namespace EVVONEX.Core
 {
     /// <summary>
@@ -7,6 +10,7 @@ namespace EVVONEX.Core
     {
         private static WorshipManager instance;
         private Actor selecActor;
+        private Dictionary<int, PWorshipGuild> infos = new Dictionary<int, PWorshipGuild>();
 
         public static WorshipManager Instance
         {
@@ -43,6 +47,38 @@ namespace EVVONEX.Core
             {
                 selecActor = null;
             }
+        }
+
+        /// <summary>
+        /// Stores a camp's worship record as the server sends it and tells the statues (483).
+        /// </summary>
+        public void SetInfo(PWorshipGuild info)
+        {
+            infos[info.campId] = info;
+            NotificationManager.Instance.PostNotification(483, info);
+        }
+
+        /// <summary>
+        /// The camp's worship record, or null.
+        /// </summary>
+        public PWorshipGuild GetInfo(int campID)
+        {
+            PWorshipGuild info;
+            infos.TryGetValue(campID, out info);
+            return info;
+        }
+
+        /// <summary>
+        /// The badge sprite id of the camp's guild; 0 when there is no record.
+        /// </summary>
+        public int GetImageId(int campID)
+        {
+            PWorshipGuild info = GetInfo(campID);
+            if (info == null)
+            {
+                return 0;
+            }
+            return info.imageId;
         }
     }
 }

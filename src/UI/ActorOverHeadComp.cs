@@ -435,7 +435,7 @@ namespace EVVONEX.UI
             float riderHeight = 0f;
             // Mounted or transformed actors sit higher, so the label is raised by
             // Config.riderHeight.
-            if (actor.IsOnRider || actor.IsInTransState()) riderHeight = Config.riderHeight;
+            if (actor.IsOnRider || actor.IsInTransState()) riderHeight = Core.Config.riderHeight;
             int showRedNameState = actor.ActData.showRedname;
             // isRedNameState starts at -1, so the first frame always rebuilds the name with the
             // current red-name state.
@@ -505,7 +505,7 @@ namespace EVVONEX.UI
         public Vector3 GetActorPos(int storyid, int main)
         {
             float riderHeight = 0f;
-            if (actor.IsOnRider || actor.IsInTransState()) riderHeight = Config.riderHeight;
+            if (actor.IsOnRider || actor.IsInTransState()) riderHeight = Core.Config.riderHeight;
             float zHight = riderHeight + actor.ActData.Height;
             Vector3 realPos = actor.Pos;
             if(main ==0)

@@ -1,7 +1,6 @@
 using UnityEngine;
 using EVVONEX;
 using EVVONEX.Core;
-using CusProtocol;
 
 namespace EVVONEX.UI{
     /// <summary>

@@ -3,5 +3,6 @@ namespace UnityEngine.UI
 {
     public class Text : Behaviour
     {
+        public string text { get; set; }
     }
 }

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+namespace EVVONEX.UI
+{
+	//图集中的一个精灵
+	public class SpriteElement
+	{
+		public string spriteName;
+		public Sprite sprite;
+
+		public SpriteElement (string spriteName, Sprite sprite)
+		{
+			this.spriteName = spriteName;
+			this.sprite = sprite;
+		}
+
+		public bool IsThisOne (string name)
+		{
+			return string.Equals (name, spriteName);
+		}
+	}
+}
