@@ -17,18 +17,8 @@ namespace EVVONEX.Tests
 
         public static void Reset(int map = 1001, EAttackPolicy policy = EAttackPolicy.peace)
         {
-            Type[] singletons = { typeof(ActorManager), typeof(BattleTargetManager), typeof(SimulateCatchManager)
-                , typeof(LevelManager), typeof(NotificationManager), typeof(WorshipManager) };
-            foreach (Type t in singletons)
-            {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
-                {
-                    if (f.FieldType == t)
-                    {
-                        f.SetValue(null, null);
-                    }
-                }
-            }
+            ResetSingletons(typeof(ActorManager), typeof(BattleTargetManager), typeof(SimulateCatchManager)
+                , typeof(LevelManager), typeof(NotificationManager), typeof(WorshipManager));
             GameObject marker;
             while ((marker = GameObject.Find(SelectTargetDrawer.markerName)) != null)
             {
@@ -40,6 +30,23 @@ namespace EVVONEX.Tests
             Player = Add(new OnLinePlayerData { Level = 30 }, 0, 0);
             ActorManager.Instance.SetPlayer(Player);
             SetPolicy(policy);
+        }
+
+        /// <summary>
+        /// Drops each singleton's instance, so the next use makes a new one.
+        /// </summary>
+        public static void ResetSingletons(params Type[] singletons)
+        {
+            foreach (Type t in singletons)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+                {
+                    if (f.FieldType == t)
+                    {
+                        f.SetValue(null, null);
+                    }
+                }
+            }
         }
 
         public static void SetPolicy(EAttackPolicy policy)
