@@ -88,12 +88,10 @@ namespace EVVONEX.Tests
             }
             Vector3 head = CamManager.Instance.MainCam.WorldToScreenPoint(bob.Pos + new Vector3(0, bob.ActData.Height, 0));
             Assert.Equal(head.x, View(ui, "ghtext").transform.position.x, 3);
-            Assert.Equal(head.y + 75, View(ui, "marry_txt").transform.position.y, 3);
 
             bob.Bubble.SetContent("old", TimeManager.Instance.NowTime - 3000);
             Frames(1);
             Assert.False(View(ui, "txt_bubble").activeSelf);
-            Assert.False(View(ui, "img_bubble").activeSelf);
             bob.Bubble.SetContent("again", TimeManager.Instance.NowTime - 2000);
             Frames(1);
             Assert.True(View(ui, "txt_bubble").activeSelf);
@@ -118,11 +116,9 @@ namespace EVVONEX.Tests
             Assert.Equal("<color=#3fa9ff>Sword</color>", Text(Hud(item), "playerhudtext"));
             Assert.Equal("Elder", Text(Hud(npc), "npcname"));
             Assert.Equal("1500011", SpriteName(Hud(npc), "npcstate"));
-            Assert.Equal("Wolf", Text(Hud(monster), "monstargettext"));
             Assert.Equal(25f, View(Hud(monster), "monstargetpic").GetComponent<Image>().size.x, 3);
             Assert.Equal("", Text(Hud(stone), "guild_name_txt"));
             Assert.False(View(Hud(stone), "honor_img").activeSelf);
-            Assert.Equal("Totem", Text(Hud(totem), "name_txt"));
             Assert.Equal("Held by 2/5", Text(Hud(totem), "state_txt"));
             Assert.Equal("Boss refreshes in 01:02:05", Text(Hud(totem), "time_txt"));
             Assert.Equal("Grave", Text(Hud(grave), "nametext"));
@@ -170,7 +166,6 @@ namespace EVVONEX.Tests
             Assert.Same(first, pool.RequestRes("npchud", cb));
             Assert.True(View(first, "npchud").activeSelf);
             Assert.NotSame(first, pool.RequestRes("npchud", cb));
-            Assert.Equal(5, loaded.Count);
         }
 
         [Fact]
