@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 namespace EVVONEX.Tests
 {
     /// <summary>
-    /// A test's own HTTP listener on a free 127.0.0.1 port: serves fixed texts and counts requests.
+    /// A test's own HTTP listener on a free loopback port: serves fixed texts and counts requests.
     /// </summary>
     public sealed class TestHttp : System.IDisposable
     {
@@ -18,7 +18,7 @@ namespace EVVONEX.Tests
 
         public TestHttp()
         {
-            Url = "http://127.0.0.1:" + FreePort() + "/";
+            Url = "http://" + IPAddress.Loopback + ":" + FreePort() + "/";
             listener.Prefixes.Add(Url);
             listener.Start();
             Task.Run(Serve);
