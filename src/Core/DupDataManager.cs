@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
+using CusProtobuf;
+using EVVONEX.Net;
 
 namespace EVVONEX.Core
 {
@@ -68,6 +70,90 @@ namespace EVVONEX.Core
                 }
             }
             return false;
+        }
+
+        /// <summary>
+        /// The node of the current map, or null.
+        /// </summary>
+        private MapNodeData GetNode(int nodeID)
+        {
+            int dupID = LevelManager.Instance.CurrentDupID;
+            List<MapNodeData> nodes = NodeList;
+            for (int i = 0; i < nodes.Count; i++)
+            {
+                if (nodes[i].mapID == dupID && nodes[i].nodeID == nodeID)
+                {
+                    return nodes[i];
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The node's position in the current map; Vector3.zero when unknown.
+        /// </summary>
+        public Vector3 GetPosByID(int nodeID)
+        {
+            MapNodeData node = GetNode(nodeID);
+            if (node == null)
+            {
+                return Vector3.zero;
+            }
+            return node.pos;
+        }
+
+        public ETriggerType GetNodeTypeByNodeID(int nodeID)
+        {
+            MapNodeData node = GetNode(nodeID);
+            if (node == null)
+            {
+                return ETriggerType.None;
+            }
+            return node.nodeType;
+        }
+
+        /// <summary>
+        /// The NPC standing at the node, or null when it is not in the world.
+        /// </summary>
+        public Actor GetNPCByNodeID(int nodeID)
+        {
+            MapNodeData node = GetNode(nodeID);
+            List<Actor> npcList = ActorManager.Instance.GetActorsByType(EActorType.Npc);
+            if (node == null || npcList == null)
+            {
+                return null;
+            }
+            for (int i = 0; i < npcList.Count; i++)
+            {
+                NPCData data = npcList[i].ActData as NPCData;
+                if (data.npcID == node.npcID)
+                {
+                    return npcList[i];
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The player has walked up to the node's NPC: it is selected as a click would.
+        /// </summary>
+        public void DealWhenNavToNPCTarget(int nodeID)
+        {
+            Actor npc = GetNPCByNodeID(nodeID);
+            if (npc != null)
+            {
+                BattleTargetManager.Instance.HandSelectLockedTarget(npc);
+            }
+        }
+
+        /// <summary>
+        /// Tells the game server that the node of the map is done.
+        /// </summary>
+        public void DupFinishNodeReq(int nodeId)
+        {
+            byte[] data = ProtobufTool.PSerialize(new DupFinishNodeReq() { nodeId = nodeId });
+            PackageForSend packet = new PackageForSend(EProtocol.DupFinishNodeReq, data);
+            NetworkManager.Instance.SendMessageToServer(packet);
         }
     }
 }

@@ -4,7 +4,7 @@ using CusProtobuf;
 namespace EVVONEX.Core
 {
     /// <summary>
-    /// Map configs (Config/DupTable: id, dupGroup, dupType, pvpType, lvlDifference).
+    /// Map configs (Config/DupTable: id, dupGroup, dupType, pvpType, lvlDifference, isOpen).
     /// </summary>
     public static class DupTable
     {
@@ -26,6 +26,7 @@ namespace EVVONEX.Core
                     config.dupType = (EdupTypeECont)int.Parse(row[2]);
                     config.pvpType = int.Parse(row[3]);
                     config.lvlDifference = uint.Parse(row[4]);
+                    config.isOpen = row[5] == "1";
                     configs[config.id] = config;
                 }
             }

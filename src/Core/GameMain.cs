@@ -15,8 +15,10 @@ namespace EVVONEX.Core
             IPAddress address;
             NetworkManager.Instance.SetNeedReconnectState(true);
             NetworkManager.Instance.Connect(host, int.Parse(GameSetting.Get("server_port")), IPAddress.TryParse(host, out address));
+            CamManager.Instance.Init();
             BattleTargetManager.Instance.Init();
             SimulateCatchManager.Instance.Init();
+            JumpPointManager.Instance.Init();
             LevelManager.Instance.EnterDup(int.Parse(GameSetting.Get("first_map")));
         }
 
@@ -26,6 +28,14 @@ namespace EVVONEX.Core
             ActorManager.Instance.Update();
             BattleTargetManager.Instance.Update();
             SimulateCatchManager.Instance.Update();
+            JumpPointManager.Instance.Update();
+            PrefabLab.Instance.Update();
+            StoryManager.Instance.Update();
+        }
+
+        private void OnGUI()
+        {
+            WarningTextManager.Instance.OnGUI();
         }
 
         private void OnApplicationQuit()

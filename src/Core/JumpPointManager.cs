@@ -239,6 +239,7 @@ namespace EVVONEX.Core
             jpi.isRunning = false;
             jpi.position = pos;
             infoArray[0] = jpi;
+            currentIndex = 0;
             this.callback = callback;
         }
 
@@ -251,6 +252,7 @@ namespace EVVONEX.Core
             jpi.isRunning = false;
             jpi.position = pos;
             infoArray[0] = jpi;
+            currentIndex = 0;
             this.callback = callback;
         }
 
@@ -288,6 +290,7 @@ namespace EVVONEX.Core
                 int index = (int)(i * 0.5f);
                 infoArray[index] = jpi;
             }
+            currentIndex = 0;
             this.callback = callback;
         }
 
@@ -375,6 +378,10 @@ namespace EVVONEX.Core
                         if (currentIndex == infoArray.Length - 1)
                         {
                             DoWhenAllFinish();
+                        }
+                        else
+                        {
+                            currentIndex++;
                         }
                     }
                 }

@@ -83,15 +83,18 @@ namespace EVVONEX.Core
         }
 
         /// <summary>
-        /// Enters a map: its config becomes current and the level runs.
+        /// Enters a map: the last map's navigation targets are dropped, its config becomes current
+        /// and the level runs.
         /// </summary>
         public void EnterDup(int dupID)
         {
             isRunning = false;
+            JumpPointManager.Instance.OnLeaveDup();
             currentDupID = dupID;
             config = DupTable.GetDupConfigByID(dupID);
             GoGC();
             isRunning = true;
+            JumpPointManager.Instance.OnEnterDup();
         }
 
         /// <summary>

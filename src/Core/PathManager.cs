@@ -48,6 +48,12 @@ namespace EVVONEX.Core
             return BaseInfoPath + "cndinfo.txt";
         }
 
+        // prefab of a story, under Resources
+        public static string StoryPath(string id)
+        {
+            return "Story/story_" + id;
+        }
+
         // a file shipped in the package
         public static string GetDataDownPath(string fileName)
         {

@@ -1,12 +1,12 @@
 namespace EVVONEX.Core
 {
     /// <summary>
-    /// Plays the stories.
+    /// Plays the stories, one at a time.
     /// </summary>
     public class StoryManager
     {
         private static StoryManager instance;
-        private bool isPlaying;
+        private StoryInstance story;
         private StoryActorInfoData storyActorInfo;
 
         public static StoryManager Instance
@@ -34,7 +34,48 @@ namespace EVVONEX.Core
 
         public bool IsPlaying()
         {
-            return isPlaying;
+            return story != null && story.IsPlaying;
+        }
+
+        /// <summary>
+        /// Plays story id in place of the one playing, from timestamp seconds on; nodeId is the
+        /// map node it reports when it ends, actorInfo its two players in a battle world (or null).
+        /// </summary>
+        public void PlayStory(string id, int nodeId, int timestamp, int loop, StoryActorInfoData actorInfo)
+        {
+            StopStory();
+            storyActorInfo = actorInfo;
+            story = new StoryInstance(id, loop);
+            story.StartPlay(nodeId, timestamp);
+        }
+
+        /// <summary>
+        /// Stops the story and releases its prefab.
+        /// </summary>
+        public void StopStory()
+        {
+            if (story != null)
+            {
+                story.StopPlay();
+                story.Destroy();
+                story = null;
+            }
+            storyActorInfo = null;
+        }
+
+        /// <summary>
+        /// The game's main loop calls this each frame; a story that has ended by itself is released.
+        /// </summary>
+        public void Update()
+        {
+            if (story != null)
+            {
+                story.Update();
+                if (story.storyGO != null && !story.IsPlaying)
+                {
+                    StopStory();
+                }
+            }
         }
     }
 

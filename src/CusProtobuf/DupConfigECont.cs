@@ -10,5 +10,6 @@ namespace CusProtobuf
         public EdupTypeECont dupType;
         public int pvpType;// 1 = no red names in peace mode
         public uint lvlDifference;// level gap that warns when a player is hit
+        public bool isOpen;// the map can be entered
     }
 }

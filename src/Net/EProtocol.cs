@@ -7,6 +7,9 @@ namespace EVVONEX.Net
     {
         HeartBeat = 1,
         TransferSceneReq = 1001,
+        TransferSceneRsp = 1002,
         TeleportReq = 1003,
+        TeleportRsp = 1004,
+        DupFinishNodeReq = 1005,
     }
 }

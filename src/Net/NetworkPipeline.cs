@@ -127,7 +127,8 @@ namespace EVVONEX.Net
             {
                 if (package.Protocol == EProtocol.HeartBeat)
                     HeartBeat.OnHeartBeatBack();
-                // No other answer is handled yet; the frame is dropped.
+                else
+                    PackageDispatcher.Dispatch(package);
             }
         }
 

@@ -1,5 +1,6 @@
-// Stand-in for the game server: takes the client's TCP link, answers each heartbeat and prints
-// every other request with its protocol id, index and fields.
+// Stand-in for the game server: takes the client's TCP link, answers each heartbeat, prints
+// every other request with its protocol id, index and fields, and answers the transfer and
+// teleport requests.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -94,6 +95,13 @@ namespace Server
                     else
                     {
                         Console.WriteLine(Describe(package));
+                        PackageForSend answer = Answer(package);
+                        if (answer != null)
+                        {
+                            answer.SetIndex(package.Index);
+                            byte[] bytes = answer.GetBytes();
+                            stream.Write(bytes, 0, bytes.Length);
+                        }
                     }
                 }
             }
@@ -104,6 +112,38 @@ namespace Server
             {
             }
             Console.WriteLine("client disconnected");
+        }
+
+        /// <summary>
+        /// A transfer is accepted into a map the game's MapManager finds open, else refused; a
+        /// teleport lands on the node's position in the map-node table. Other requests get none.
+        /// </summary>
+        private static PackageForSend Answer(PackageForReceive package)
+        {
+            if (package.Protocol == EProtocol.TransferSceneReq)
+            {
+                TransferSceneReq req = Serializer.Deserialize<TransferSceneReq>(new MemoryStream(package.Data));
+                TransferSceneRsp rsp = new TransferSceneRsp() { sceneId = req.sceneId };
+                if (!MapManager.Instance.CheckIsOpen(req.sceneId))
+                    rsp.result = 1;
+                return new PackageForSend(EProtocol.TransferSceneRsp, ProtobufTool.PSerialize(rsp));
+            }
+            if (package.Protocol == EProtocol.TeleportReq)
+            {
+                TeleportReq req = Serializer.Deserialize<TeleportReq>(new MemoryStream(package.Data));
+                TeleportRsp rsp = new TeleportRsp();
+                foreach (string[] row in TabFileReader.ReadRows("MapNodeTable"))
+                {
+                    if (row[0] == req.dupId.ToString() && row[1] == req.pointId.ToString())
+                    {
+                        rsp.x = float.Parse(row[3]);
+                        rsp.y = float.Parse(row[4]);
+                        rsp.z = float.Parse(row[5]);
+                    }
+                }
+                return new PackageForSend(EProtocol.TeleportRsp, ProtobufTool.PSerialize(rsp));
+            }
+            return null;
         }
 
         /// <summary>

@@ -184,16 +184,18 @@ namespace UnityEngine
             return copy;
         }
 
+        // The object's own scripts get OnDestroy before its children go, so they can still take
+        // a child out of the object first.
         internal void DestroyAll()
         {
             all.Remove(this);
-            for (int i = trans.childCount - 1; i >= 0; --i)
-            {
-                trans.GetChild(i).gameObject.DestroyAll();
-            }
             foreach (Component comp in components.ToArray())
             {
                 RemoveComponent(comp);
+            }
+            for (int i = trans.childCount - 1; i >= 0; --i)
+            {
+                trans.GetChild(i).gameObject.DestroyAll();
             }
         }
     }

@@ -1,0 +1,7 @@
+namespace EVVONEX.Core
+{
+	//Payload of the BossStoryState notification
+	public class StoryVO
+	{
+	}
+}
