@@ -18,7 +18,8 @@ namespace EVVONEX.Tests
         public static void Reset(int map = 1001, EAttackPolicy policy = EAttackPolicy.peace)
         {
             Type[] singletons = { typeof(ActorManager), typeof(BattleTargetManager), typeof(SimulateCatchManager)
-                , typeof(LevelManager), typeof(NotificationManager), typeof(WorshipManager) };
+                , typeof(LevelManager), typeof(NotificationManager), typeof(WorshipManager)
+                , typeof(JumpPointManager), typeof(StoryManager), typeof(PrefabLab), typeof(WarningTextManager) };
             foreach (Type t in singletons)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
