@@ -1,3 +1,4 @@
+using SLua;
 using UnityEngine;
 
 namespace EVVONEX.Core
@@ -9,6 +10,7 @@ namespace EVVONEX.Core
     {
         private void Start()
         {
+            new LuaSvr().init();
         }
 
         private void Update()

@@ -1,0 +1,6 @@
+namespace EVVONEX.Core
+{
+    public class MapItem
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace EVVONEX.UI
+{
+    public class DDataUpdateReq
+    {
+    }
+}

@@ -1,0 +1,29 @@
+using EVVONEX.Core;
+using EVVONEX.UI;
+using SLua;
+using UnityEngine;
+using Xunit;
+
+namespace EVVONEX.Tests
+{
+    public class LuaBindTests
+    {
+        [Fact]
+        public void StartingTheGameBindsEveryListedTypeForLua()
+        {
+            GameObject go = new GameObject("GameMain");
+            go.AddComponent<GameMain>();
+            EngineLoop.Step();
+            Object.Destroy(go);
+
+            LuaState state = LuaSvr.mainState;
+            Assert.Equal(GameSetting.GetShowTitle(), state.doString("return EVVONEX.Core.GameSetting.GetShowTitle()"));
+            Assert.Equal((double)UIRoot.ScaleFactorBaseOn720, state.doString("return EVVONEX.UI.UIRoot.ScaleFactorBaseOn720"));
+            foreach (System.Action<System.IntPtr> reg in BindCustom.GetBindList())
+            {
+                string name = reg.Method.DeclaringType.Name.Substring(4).Replace("BF_Core_", "EVVONEX.Core.").Replace("BF_UI_", "EVVONEX.UI.").Replace("System_Collections_Generic_", "System.Collections.Generic.").Replace("System_String", "System.String");
+                Assert.Equal("userdata", state.doString("return type(" + name + ")"));
+            }
+        }
+    }
+}
