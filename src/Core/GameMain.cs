@@ -1,6 +1,7 @@
 using System.Net;
 using EVVONEX.Net;
 using EVVONEX.UI;
+using SLua;
 using UnityEngine;
 
 namespace EVVONEX.Core
@@ -14,6 +15,7 @@ namespace EVVONEX.Core
 
         private void Start()
         {
+            new LuaSvr().init();
             string host = GameSetting.Get("server_host");
             IPAddress address;
             NetworkManager.Instance.SetNeedReconnectState(true);
