@@ -39,6 +39,28 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>
+        /// Every asset of a type in a Resources folder; MoonSharp's script loader asks for its
+        /// Lua scripts this way when it finds the engine.
+        /// </summary>
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            List<Object> assets = new List<Object>();
+            string dir = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+            if (Directory.Exists(dir))
+            {
+                foreach (string file in Directory.GetFiles(dir))
+                {
+                    Object asset = Load(Path.Combine(path, Path.GetFileNameWithoutExtension(file)));
+                    if (systemTypeInstance.IsInstanceOfType(asset))
+                    {
+                        assets.Add(asset);
+                    }
+                }
+            }
+            return assets.ToArray();
+        }
+
         public static void UnloadAsset(Object assetToUnload)
         {
             foreach (KeyValuePair<string, Object> pair in loaded)
