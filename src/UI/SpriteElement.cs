@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace EVVONEX.UI
 {
-	//图集中的一个精灵
+	// one sprite of an atlas
 	public class SpriteElement
 	{
 		public string spriteName;

@@ -59,7 +59,7 @@ namespace EVVONEX.UI
 			return GetViewByID (id) as ImageView;
 		}
 
-		//移动整个组件到屏幕位置
+		// moves the whole component to a screen position
 		public void SetGOPos(Vector2 pos)
 		{
 			go.transform.position = new Vector3 (pos.x, pos.y, 0);

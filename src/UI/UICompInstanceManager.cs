@@ -5,7 +5,7 @@ namespace EVVONEX.UI
 {
 	public delegate void UICompLoadedCallback(string compName, UICompInstance compInstance);
 
-	//ui组件实例池
+	// pool of UI component instances
 	public class UICompInstanceManager
 	{
 		private static UICompInstanceManager instance;

@@ -7,7 +7,7 @@ namespace EVVONEX.UI
 	/// </summary>
 	public class UIComponent : MonoBehaviour
 	{
-		//移动到屏幕位置
+		// moves to a screen position
 		public void SetGoPos(Vector2 pos)
 		{
 			transform.position = new Vector3 (pos.x, pos.y, 0);

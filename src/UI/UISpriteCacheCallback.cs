@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace EVVONEX.UI
 {
-	//图集加载完成前的精灵请求
+	// a sprite request made before its atlas has loaded
 	public class UISpriteCacheCallback
 	{
 		private List<string> spriteNames = new List<string> ();
