@@ -920,9 +920,10 @@ namespace EVVONEX.Core
             {
                 List<Actor> actors = FindHighestPriorityActors( ref resultLevel
                     , resultLevel,null);
+                int actorCount = actors.Count;
                 toFindCollection = FilterActorsByTabList(actors);
 
-                if (actors.Count > 0 && toFindCollection.Count != actors.Count)
+                if (actorCount > 0 && toFindCollection.Count != actorCount)
                 {
                     effect = true;
                 }
@@ -942,6 +943,7 @@ namespace EVVONEX.Core
                 }
                 tabTargetList.Clear();
                 whileCount = 0;
+                resultLevel = 0;
                 while ((toFindCollection == null || toFindCollection.Count == 0)
                 && resultLevel < GetCurrentIndex() && whileCount < maxWhileCount)
                 {

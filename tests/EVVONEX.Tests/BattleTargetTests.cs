@@ -46,21 +46,13 @@ namespace EVVONEX.Tests
             Actor m3 = World.Monster(-7, 0);
 
             List<Actor> locked = new List<Actor>();
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 5; i++)
             {
                 BattleTargetManager.Instance.TabChangeLockedTarget();
                 locked.Add(BattleTargetManager.Instance.LockedTarget);
             }
-            // The history of cycled actors ends when its entries time out.
-            float until = Time.time + 5.1f;
-            while (Time.time < until)
-            {
-                EngineLoop.Step();
-            }
-            BattleTargetManager.Instance.TabChangeLockedTarget();
-            locked.Add(BattleTargetManager.Instance.LockedTarget);
 
-            Assert.Equal(new[] { m1, m2, m3, m3, m1 }, locked);
+            Assert.Equal(new[] { m1, m2, m3, m1, m2 }, locked);
         }
 
         [Fact]
