@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using CusProtobuf;
+using UnityEngine;
 
 namespace EVVONEX.Core
 {
@@ -83,18 +85,31 @@ namespace EVVONEX.Core
         }
 
         /// <summary>
-        /// Enters a map: the last map's navigation targets are dropped, its config becomes current
-        /// and the level runs.
+        /// Enters a map: the last map's navigation and battle targets are dropped, its config
+        /// becomes current and the loading image is shown; the level runs once the image is drawn.
         /// </summary>
         public void EnterDup(int dupID)
         {
             isRunning = false;
             JumpPointManager.Instance.OnLeaveDup();
+            BattleTargetManager.Instance.LeaveScene();
             currentDupID = dupID;
             config = DupTable.GetDupConfigByID(dupID);
+            GameObject loading = new GameObject("LoadingBetweenScene");
+            loading.AddComponent<LoadingBetweenScene>().StartCoroutine(LoadDup(loading));
+        }
+
+        /// <summary>
+        /// The image is drawn in the next frame; the map is loaded in the one after.
+        /// </summary>
+        private IEnumerator LoadDup(GameObject loading)
+        {
+            yield return null;
+            yield return null;
             GoGC();
             isRunning = true;
             JumpPointManager.Instance.OnEnterDup();
+            GameObject.Destroy(loading);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 // Stands in for the engine's host program: creates the first game object with MainUpdate, runs a
-// frame every 20 ms and prints the frame's GUI labels when they change. A "click X Y" line on
-// standard input clicks the screen at X Y; end of input or Ctrl+C quits.
+// frame every 20 ms and prints the frame's GUI labels, and "[image NAME]" for each texture it
+// draws, when they change. A "click X Y" line on standard input clicks the screen at X Y; end of
+// input or Ctrl+C quits.
 using System;
 using System.Globalization;
 using System.IO;
@@ -28,6 +29,10 @@ namespace Player
             {
                 EngineLoop.Step();
                 string frame = string.Join("\n", GUI.FrameLabels);
+                foreach (Texture image in GUI.FrameTextures)
+                {
+                    frame += "\n[image " + image.name + "]";
+                }
                 if (frame != lastFrame)
                 {
                     Console.WriteLine("--\n" + frame);

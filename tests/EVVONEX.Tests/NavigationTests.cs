@@ -32,6 +32,7 @@ namespace EVVONEX.Tests
             gameMain = new GameObject("GameMain");
             gameMain.AddComponent<GameMain>();
             EngineLoop.Step();
+            TestDirs.Step(() => LevelManager.Instance.IsRunning);
         }
 
         public void Dispose()
@@ -105,6 +106,26 @@ namespace EVVONEX.Tests
             Assert.Matches(@"TransferSceneReq \(1001\) index \d+: sceneId=1002 serverId=0", output.ToString());
             Assert.Equal(1002, LevelManager.Instance.CurrentDupID);
             Assert.True(Vector3.Distance(World.Player.Pos, new Vector3(-8, 0, 6)) < 1);
+        }
+
+        [Fact]
+        public void MapChangeDrawsTheLoadingImageThenRunsTheMapWithTheOldTargetsCleared()
+        {
+            BattleTargetManager.Instance.HandSelectLockedTarget(World.Monster(3, 3));
+            Vector3 point = new Vector3(-8, 0, 6);
+            Jump.AddNavigationPos(1002, point, Done);
+            bool drawnWhileLoading = false;
+            TestDirs.Step(() =>
+            {
+                drawnWhileLoading |= !LevelManager.Instance.IsRunning && GUI.FrameTextures.Exists(t => t.name.StartsWith("loading_"));
+                return results.Count > 0;
+            });
+
+            Assert.Equal(new[] { true }, results);
+            Assert.True(drawnWhileLoading);
+            Assert.Null(GameObject.Find("LoadingBetweenScene"));
+            Assert.Null(BattleTargetManager.Instance.LockedTarget);
+            Assert.True(Vector3.Distance(World.Player.Pos, point) < 1);
         }
 
         [Fact]

@@ -28,6 +28,7 @@ namespace EVVONEX.Tests
             BattleTargetManager.Instance.Init();
             SimulateCatchManager.Instance.Init();
             LevelManager.Instance.EnterDup(map);
+            TestDirs.Step(() => LevelManager.Instance.IsRunning);
             Player = Add(new OnLinePlayerData { Level = 30 }, 0, 0);
             ActorManager.Instance.SetPlayer(Player);
             SetPolicy(policy);
