@@ -11,6 +11,8 @@ namespace EVVONEX.Core
         private Camera mainCam;
         // Follow keeps the camera at this offset above and behind the player
         private Vector3 followOffset = new Vector3(0, 10, -10);
+        // and its own field of view, which a story camera node changes
+        private float followFieldOfView = 60f;
 
         public static CamManager Instance
         {
@@ -56,6 +58,7 @@ namespace EVVONEX.Core
                 mainCam.transform.SetParent(player.Trans);
                 mainCam.transform.localPosition = followOffset;
                 mainCam.transform.localRotation = Quaternion.FromToRotation(Vector3.forward, Vector3.zero - followOffset);
+                mainCam.fieldOfView = followFieldOfView;
             }
         }
 

@@ -116,7 +116,8 @@ namespace Server
 
         /// <summary>
         /// A transfer is accepted into a map the game's MapManager finds open, else refused; a
-        /// teleport lands on the node's position in the map-node table. Other requests get none.
+        /// teleport lands on the node's position in the map-node table, and a node the table lacks
+        /// gets no answer. Other requests get none.
         /// </summary>
         private static PackageForSend Answer(PackageForReceive package)
         {
@@ -131,17 +132,14 @@ namespace Server
             if (package.Protocol == EProtocol.TeleportReq)
             {
                 TeleportReq req = Serializer.Deserialize<TeleportReq>(new MemoryStream(package.Data));
-                TeleportRsp rsp = new TeleportRsp();
                 foreach (string[] row in TabFileReader.ReadRows("MapNodeTable"))
                 {
                     if (row[0] == req.dupId.ToString() && row[1] == req.pointId.ToString())
                     {
-                        rsp.x = float.Parse(row[3]);
-                        rsp.y = float.Parse(row[4]);
-                        rsp.z = float.Parse(row[5]);
+                        TeleportRsp rsp = new TeleportRsp() { x = float.Parse(row[3]), y = float.Parse(row[4]), z = float.Parse(row[5]) };
+                        return new PackageForSend(EProtocol.TeleportRsp, ProtobufTool.PSerialize(rsp));
                     }
                 }
-                return new PackageForSend(EProtocol.TeleportRsp, ProtobufTool.PSerialize(rsp));
             }
             return null;
         }

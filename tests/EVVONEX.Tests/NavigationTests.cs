@@ -175,13 +175,16 @@ namespace EVVONEX.Tests
         [Fact]
         public void TeleportLandsOnTheNodeTheServerAnswers()
         {
-            Jump.SendTeleportTask(0, 100101, Done);
+            // A node the table lacks gets no answer, so only the second request calls back.
+            Jump.SendTeleportTask(1001, 999999, Done);
+            Jump.SendTeleportTask(0, 100102, Done);
             Assert.True(Jump.HasNavMission());
             TestDirs.Step(() => results.Count > 0);
 
             Assert.Equal(new[] { true }, results);
-            Assert.Matches(@"TeleportReq \(1003\) index \d+: dupId=1001 pointId=100101", output.ToString());
-            Assert.Equal(new Vector3(12, 0, 0), World.Player.Pos);
+            Assert.Matches(@"TeleportReq \(1003\) index \d+: dupId=1001 pointId=999999", output.ToString());
+            Assert.Matches(@"TeleportReq \(1003\) index \d+: dupId=1001 pointId=100102", output.ToString());
+            Assert.Equal(new Vector3(10, 0, 10), World.Player.Pos);
             Assert.False(Jump.HasNavMission());
         }
 
@@ -254,6 +257,7 @@ namespace EVVONEX.Tests
             Assert.True(OCTreeManager.Instance.IsCamPosState);
             EngineLoop.Step();
             Assert.True(CameraOn(story.transform.Find("camnode").position));
+            Assert.Equal(45f, CamManager.Instance.MainCam.fieldOfView);
 
             int frames = 0;
             TestDirs.Step(() =>
@@ -268,6 +272,7 @@ namespace EVVONEX.Tests
             Assert.Equal(1, storyStates);
             Assert.False(OCTreeManager.Instance.IsCamPosState);
             Assert.True(CameraOn(World.Player.Pos + followOffset));
+            Assert.Equal(60f, CamManager.Instance.MainCam.fieldOfView);
             Assert.NotSame(asset, Resources.Load(PathManager.StoryPath("1")));
         }
 
@@ -290,11 +295,13 @@ namespace EVVONEX.Tests
             Assert.Equal(!storyCam, CameraOn(World.Player.Pos + followOffset));
             new StoryCamDealer().DealCamEnable(node, false);
             Assert.True(CameraOn(World.Player.Pos + followOffset));
+            Assert.Equal(60f, CamManager.Instance.MainCam.fieldOfView);
             new StoryCamDealer().DealCamEnable(node, true);
             Assert.Equal(storyCam, CameraOn(node.transform.position));
 
             StoryManager.Instance.StopStory();
             Assert.True(CameraOn(World.Player.Pos + followOffset));
+            Assert.Equal(60f, CamManager.Instance.MainCam.fieldOfView);
             Assert.NotNull(GameObject.Find("MainCamera"));
         }
     }
