@@ -81,18 +81,16 @@ namespace Server
         private static void Listen(object state)
         {
             HttpListener current = (HttpListener)state;
+            // A stop closes the listener, which may be mid-answer; the loop then ends.
             while (current.IsListening)
             {
-                HttpListenerContext context;
                 try
                 {
-                    context = current.GetContext();
+                    Answer(current.GetContext());
                 }
                 catch (Exception)
                 {
-                    return;
                 }
-                Answer(context);
             }
         }
 
