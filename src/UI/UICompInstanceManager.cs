@@ -25,7 +25,7 @@ namespace EVVONEX.UI
 
 		/// <summary>
 		/// Hands out a released instance of the layout, or makes a new one from Resources/UI/compName;
-		/// the callback gets it once its layout is loaded.
+		/// the callback gets it once its layout is loaded. A layout Resources lacks gives null.
 		/// </summary>
 		public UICompInstance RequestRes(string compName, UICompLoadedCallback callback, bool isElement = true)
 		{
@@ -34,6 +34,8 @@ namespace EVVONEX.UI
 			if (uic == null)
 			{
 				GameObject asset = Resources.Load ("UI/" + compName) as GameObject;
+				if (asset == null)
+					return null;
 				uic = new UICompInstance (compName, isElement, Object.Instantiate (asset));
 			}
 			uic.SetActive (true);

@@ -81,13 +81,18 @@ namespace EVVONEX.Tests
                 Assert.True(View(ui, id).activeSelf, id);
             }
             // bottom to top above the actor's head (drop_3 adds no height over drop_2)
-            string[] order = { "marry_txt", "ghtext", "txt_server_name", "img_honor", "drop_1", "drop_3", "energy_img" };
+            string[] order = { "txt_hang", "playerhud", "marry_txt", "ghtext", "txt_server_name", "img_honor", "drop_1", "drop_3", "energy_img" };
             for (int i = 1; i < order.Length; i++)
             {
                 Assert.True(View(ui, order[i]).transform.position.y > View(ui, order[i - 1]).transform.position.y, order[i]);
             }
             Vector3 head = CamManager.Instance.MainCam.WorldToScreenPoint(bob.Pos + new Vector3(0, bob.ActData.Height, 0));
             Assert.Equal(head.x, View(ui, "ghtext").transform.position.x, 3);
+            for (int i = 0; i < 5; i++)
+            {
+                string id = new[] { "txt_hang", "playerhudtext", "marry_txt", "ghtext", "txt_server_name" }[i];
+                Assert.Equal(head.y + 25 * (i + 1) * UIRoot.ScaleFactorBaseOn720, View(ui, id).transform.position.y, 3);
+            }
 
             bob.Bubble.SetContent("old", TimeManager.Instance.NowTime - 3000);
             Frames(1);
@@ -166,6 +171,7 @@ namespace EVVONEX.Tests
             Assert.Same(first, pool.RequestRes("npchud", cb));
             Assert.True(View(first, "npchud").activeSelf);
             Assert.NotSame(first, pool.RequestRes("npchud", cb));
+            Assert.Null(pool.RequestRes("no_such_layout", cb));
         }
 
         [Fact]
@@ -209,7 +215,7 @@ namespace EVVONEX.Tests
             Assert.Equal(gcs + 1, GC.CollectionCount(2));
             Assert.True(watcher.IsFullScreenUIOpen());
             Assert.False(View(Hud(npc), "npchud").activeSelf);
-            Assert.False(View(Hud(World.Player), "playerhud").activeSelf);
+            Assert.False(((GameObject)typeof(UICompInstance).GetField("go", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Hud(World.Player))).activeSelf);
             Assert.False(CamManager.Instance.MainCam.enabled);
             Assert.True(BlackImgManager.Instance.IsChecking);
             // a HUD made behind the full-screen UI stays hidden
