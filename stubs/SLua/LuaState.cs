@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using MoonSharp.Interpreter;
+using MoonSharp.Interpreter.Interop;
 
 namespace SLua
 {
@@ -16,6 +17,8 @@ namespace SLua
 
         public LuaState()
         {
+            // Like the host, objects of a type with no binder reach Lua as userdata.
+            UserData.RegistrationPolicy = InteropRegistrationPolicy.Automatic;
             L = new IntPtr(states.Count + 1);
             states[L] = this;
         }

@@ -27,6 +27,12 @@ namespace EVVONEX.Tests
                 string name = reg.Method.DeclaringType.Name.Substring(4).Replace("BF_Core_", "EVVONEX.Core.").Replace("BF_UI_", "EVVONEX.UI.").Replace("System_Collections_Generic_", "System.Collections.Generic.").Replace("System_String", "System.String");
                 Assert.Equal("userdata", state.doString("return type(" + name + ")"));
             }
+
+            // objects of a type with no binder, such as Actor, reach Lua too
+            World.Reset();
+            Actor other = World.OtherPlayer(1, 0);
+            string chunk = "local m = EVVONEX.Core.ActorManager.Instance return m.Player.GUID .. ' ' .. m:GetActorByUID({0}).GUID .. ' ' .. m:GetActorByUID({1}).GUID .. ' ' .. tostring(m:GetActorByUID(999999))";
+            Assert.Equal(World.Player.GUID + " " + World.Player.GUID + " " + other.GUID + " nil", state.doString(string.Format(chunk, World.Player.GUID, other.GUID)));
         }
     }
 }
