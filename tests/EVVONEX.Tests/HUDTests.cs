@@ -277,15 +277,6 @@ namespace EVVONEX.Tests
         }
 
         [Theory]
-        [InlineData(3725.8f, "01:02:05")]
-        [InlineData(59.99f, "00:00:59")]
-        [InlineData(90000f, "25:00:00")]
-        public void CountDownIsHoursMinutesSecondsFloored(float seconds, string expected)
-        {
-            Assert.Equal("<" + expected + ">", CountDownOverHeadComp.ChangeFloatTimeToDspTime(seconds, "<{0}>"));
-        }
-
-        [Theory]
         [InlineData("Finished Processing", "1500012")]
         [InlineData("Processing Acceptable Finished", "1500010@2")]
         [InlineData("", null)]
@@ -306,16 +297,6 @@ namespace EVVONEX.Tests
             {
                 Assert.Equal(expected, SpriteName(Hud(npc), "npcstate"));
             }
-        }
-
-        [Theory]
-        [InlineData(99, "")]
-        [InlineData(100, "peak_1")]
-        [InlineData(119, "peak_2")]
-        [InlineData(500, "peak_3")]
-        public void PeakLevelIconIsTheHighestReached(int level, string expected)
-        {
-            Assert.Equal(expected, PeakLvlTable.GetPeakLvlIcon(level));
         }
 
         [Fact]

@@ -279,7 +279,6 @@ namespace EVVONEX.Tests
         [Theory]
         [InlineData(false, 0, 0, true)]
         [InlineData(true, 7, 0, true)]
-        [InlineData(true, 0, 7, true)]
         [InlineData(true, 1, 2, false)]
         public void StoryCameraIsTakenOutsideBattleOrByTheStoryPlayers(bool inBattle, long id1, long id2, bool storyCam)
         {

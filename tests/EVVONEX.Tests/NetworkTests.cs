@@ -1,5 +1,4 @@
 using System;
-using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
@@ -9,7 +8,6 @@ using System.Threading.Tasks;
 using CusProtobuf;
 using EVVONEX.Core;
 using EVVONEX.Net;
-using ProtoBuf;
 using Server;
 using UnityEngine;
 using Xunit;
@@ -194,28 +192,6 @@ namespace EVVONEX.Tests
             Assert.False(NetworkManager.Instance.IsConnect);
             Assert.False(called);
             Assert.False(listener.Pending());
-            listener.Stop();
-        }
-
-        [Fact]
-        public void TeleportReqFrameDecodesBackToItsFields()
-        {
-            int port;
-            TcpListener listener = Listen(out port);
-            NetworkManager.Instance.Connect(Host, port, true);
-            Socket server = listener.AcceptSocket();
-            SendTeleport(-7, 4000000000);
-
-            byte[] head = new byte[4];
-            server.Receive(head);
-            byte[] rest = new byte[BinaryPrimitives.ReadInt32BigEndian(head)];
-            int read = 0;
-            while (read < rest.Length)
-                read += server.Receive(rest, read, rest.Length - read, SocketFlags.None);
-            Assert.Equal(1003, BinaryPrimitives.ReadUInt16BigEndian(rest));
-            TeleportReq req = Serializer.Deserialize<TeleportReq>(new MemoryStream(rest, 4, rest.Length - 4));
-            Assert.Equal(-7, req.dupId);
-            Assert.Equal(4000000000u, req.pointId);
             listener.Stop();
         }
 

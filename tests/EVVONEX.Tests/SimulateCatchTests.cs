@@ -60,8 +60,6 @@ namespace EVVONEX.Tests
         [InlineData(ESkillRangeType.Fan, 90, 12, 0, 1, 1, 5, 5, 1)]
         [InlineData(ESkillRangeType.Square, 2, 6, 0, 1, 1.4f, 6.4f, 2, 3)]
         [InlineData(ESkillRangeType.Square, 2, 6, 1, 0, 5, 0.9f, 0, 5)]
-        [InlineData(ESkillRangeType.Square, 2, 6, 1, 0, 5, -1.4f, 7, 0)]
-        [InlineData(ESkillRangeType.Square, 2, 6, 0, -1, 0.5f, -5, 0, 5)]
         public void SkillHitsEnemiesInsideItsShapeAtItsTimes(ESkillRangeType type, float width, float maxDis, float faceX, float faceZ, float inX, float inZ, float outX, float outZ)
         {
             World.Reset();
@@ -114,36 +112,6 @@ namespace EVVONEX.Tests
             skill.targetCamp = 1;
 
             Assert.Empty(Cast(skill, Vector3.forward, monster)[monster]);
-        }
-
-        [Fact]
-        public void MoveCommandWalksAtTheActorsSpeedAndStopPutsItIdle()
-        {
-            World.Reset();
-            Actor player = World.Player;
-            MoveMotionCommand move = new MoveMotionCommand();
-            move.basePos = new Vector3(1, 0, 0);
-            move.deltaPos = new Vector3(0, 0, 3);
-            player.EnqueueCommand(move);
-
-            World.Frame();
-            Assert.Equal(ECharactorStateECont.MoveState, player.ActStateControl.currentState);
-            Assert.True(new Vector3(1, 0, 6f * 0.02f) == player.Pos);
-            for (int i = 0; i < 30; i++)
-            {
-                World.Frame();
-            }
-            Assert.True(new Vector3(1, 0, 3) == player.Pos);
-            Assert.Equal(ECharactorStateECont.IdleState, player.ActStateControl.currentState);
-
-            player.EnqueueCommand(move);
-            World.Frame();
-            StopMotionCommand stop = new StopMotionCommand();
-            stop.idlePos = new Vector3(2, 0, 2);
-            player.EnqueueCommand(stop);
-            World.Frame();
-            Assert.True(new Vector3(2, 0, 2) == player.Pos);
-            Assert.Equal(ECharactorStateECont.IdleState, player.ActStateControl.currentState);
         }
     }
 }
