@@ -5,17 +5,11 @@ namespace UnityEngine
 {
     public struct Mathf
     {
-        public const float Deg2Rad = (float)(Math.PI / 180.0);
         public const float Rad2Deg = (float)(180.0 / Math.PI);
 
         public static int Abs(int value)
         {
             return Math.Abs(value);
-        }
-
-        public static float Abs(float f)
-        {
-            return Math.Abs(f);
         }
 
         public static float Sqrt(float f)
