@@ -1,11 +1,9 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace EVVONEX.Core
 {
     /// <summary>
-    /// Loading images shown between scenes, read from Resources/Config/LoadingTable (one
-    /// "id\timage path" a line).
+    /// Loading images shown between scenes, read from Resources/Config/LoadingTable (id, image path).
     /// </summary>
     public static class LoadingTable
     {
@@ -16,26 +14,12 @@ namespace EVVONEX.Core
         /// </summary>
         public static string FindNextLoadingImg()
         {
-            TextAsset asset = Resources.Load("Config/LoadingTable") as TextAsset;
-            if (asset == null)
+            List<string[]> rows = TabFileReader.ReadRows("LoadingTable");
+            if (rows.Count == 0)
             {
                 return null;
             }
-            List<string> imgList = new List<string>();
-            string[] lines = asset.text.Split('\n');
-            for (int i = 0; i < lines.Length; ++i)
-            {
-                string[] row = lines[i].TrimEnd('\r').Split('\t');
-                if (row.Length > 1)
-                {
-                    imgList.Add(row[1]);
-                }
-            }
-            if (imgList.Count == 0)
-            {
-                return null;
-            }
-            string img = imgList[nextIndex % imgList.Count];
+            string img = rows[nextIndex % rows.Count][1];
             ++nextIndex;
             return img;
         }
