@@ -11,7 +11,7 @@ namespace EVVONEX.Core
         private Camera mainCam;
         // Follow keeps the camera at this offset above and behind the player
         private Vector3 followOffset = new Vector3(0, 10, -10);
-        // and its own field of view, which a story camera node changes
+        // Follow's own field of view, which a story camera node changes
         private float followFieldOfView = 60f;
 
         public static CamManager Instance
