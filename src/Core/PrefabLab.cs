@@ -37,11 +37,10 @@ namespace EVVONEX.Core
         /// </summary>
         public void RemoveRes(string resName)
         {
-            GameObject asset;
-            if (loadedDic.TryGetValue(resName, out asset))
+            // A prefab cannot be unloaded by itself: once nothing holds it, the engine frees it.
+            if (loadedDic.Remove(resName))
             {
-                loadedDic.Remove(resName);
-                Resources.UnloadAsset(asset);
+                Resources.UnloadUnusedAssets();
             }
         }
 

@@ -73,6 +73,15 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// The stand-in keeps no count of who holds an asset: every loaded asset is let go, and the
+        /// next Load reads it again.
+        /// </summary>
+        public static void UnloadUnusedAssets()
+        {
+            loaded.Clear();
+        }
+
         private static Object LoadFile(string file)
         {
             switch (Path.GetExtension(file))
