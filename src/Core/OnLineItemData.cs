@@ -1,3 +1,5 @@
+using EVVONEX.UI;
+
 namespace EVVONEX.Core
 {
     /// <summary>
@@ -6,10 +8,9 @@ namespace EVVONEX.Core
     public class OnLineItemData : ActorData
     {
         // name colours by quality: white, green, blue, purple, orange
-        private static string[] qualityColors = { "#fcf7f6", "#49ff70", "#3fa9ff", "#d25bff", "#ff9a2e" };
+        private static string[] qualityColors = { ColorString.whiteS, ColorString.greenS, ColorString.blueS, ColorString.purpleS, ColorString.orangeS };
 
         public int quality;
-        public long ownerID;// PlayerID of the owner, 0 = anyone may pick it up
 
         public OnLineItemData()
         {
@@ -26,8 +27,7 @@ namespace EVVONEX.Core
         }
 
         /// <summary>
-        /// Whether the local player may pick the item up; checkOwner also asks that the item is
-        /// the player's or nobody's.
+        /// Whether the local player may pick the item up: a living player may.
         /// </summary>
         public EPickUpResault IsItemCanBePickedByPlayer(bool checkOwner)
         {
@@ -35,10 +35,6 @@ namespace EVVONEX.Core
             if (player == null || player.IsDead)
             {
                 return EPickUpResault.NoPlayer;
-            }
-            if (checkOwner && ownerID != 0 && ownerID != player.ActData.PlayerID)
-            {
-                return EPickUpResault.NotOwner;
             }
             return EPickUpResault.Success;
         }
@@ -48,6 +44,5 @@ namespace EVVONEX.Core
     {
         Success,
         NoPlayer,
-        NotOwner,
     }
 }

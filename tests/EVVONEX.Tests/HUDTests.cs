@@ -118,7 +118,7 @@ namespace EVVONEX.Tests
             Frames(1);
             TestDirs.Step(() => SpriteName(Hud(npc), "npcstate") != null);
 
-            Assert.Equal("<color=#3fa9ff>Sword</color>", Text(Hud(item), "playerhudtext"));
+            Assert.Equal("<color=#2a94f7>Sword</color>", Text(Hud(item), "playerhudtext"));
             Assert.Equal("Elder", Text(Hud(npc), "npcname"));
             Assert.Equal("1500011", SpriteName(Hud(npc), "npcstate"));
             Assert.Equal(25f, View(Hud(monster), "monstargetpic").GetComponent<Image>().size.x, 3);
