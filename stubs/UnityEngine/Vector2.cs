@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public struct Vector2 : IEquatable<Vector2>
+    public struct Vector2
     {
         public float x;
         public float y;
@@ -83,26 +83,6 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v)
         {
             return new Vector3(v.x, v.y, 0);
-        }
-
-        public bool Equals(Vector2 other)
-        {
-            return x == other.x && y == other.y;
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Vector2 && Equals((Vector2)other);
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(x, y);
-        }
-
-        public override string ToString()
-        {
-            return string.Format("({0:F2}, {1:F2})", x, y);
         }
     }
 }
