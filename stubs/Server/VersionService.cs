@@ -88,7 +88,7 @@ namespace Server
                 {
                     Answer(current.GetContext());
                 }
-                catch (Exception) when (!current.IsListening)
+                catch (Exception)
                 {
                 }
             }
