@@ -1075,8 +1075,9 @@ namespace EVVONEX.Core
         }
 
         /// <summary>
-        /// Returns the tier count of FindHighestPriorityActors for all, force and peace (5, 4, 3).
-        /// The tab loop uses it as the last level, so the two must change together.
+        /// Returns the tier count of FindHighestPriorityActors for all, force, peace and defense or
+        /// invade (5, 4, 3, 3). The tab loop uses it as the last level, so the two must change
+        /// together.
         /// </summary>
         int GetCurrentIndex()
         {
@@ -1090,6 +1091,8 @@ namespace EVVONEX.Core
                     index = 4;
                     break;
                 case EAttackPolicy.peace:
+                case EAttackPolicy.defense:
+                case EAttackPolicy.invade:
                     index = 3;
                     break;
                 default:

@@ -37,10 +37,12 @@ namespace EVVONEX.Tests
             Assert.Equal(target.Pos, GameObject.Find(SelectTargetDrawer.markerName).transform.position);
         }
 
-        [Fact]
-        public void TabCyclesNearestFirstThenRestartsOnceAllWereCycled()
+        [Theory]
+        [InlineData(EAttackPolicy.peace)]
+        [InlineData(EAttackPolicy.invade)]
+        public void TabCyclesNearestFirstThenRestartsOnceAllWereCycled(EAttackPolicy policy)
         {
-            World.Reset();
+            World.Reset(1001, policy);
             Actor m1 = World.Monster(3, 0);
             Actor m2 = World.Monster(0, 5);
             Actor m3 = World.Monster(-7, 0);
