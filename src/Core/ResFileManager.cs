@@ -368,11 +368,16 @@ namespace EVVONEX.Core
             }
             else
             {
-                // After giving up, a pending opinfo callback receives null, whichever file failed.
-                if (this.loadCdnOpInfoCallback != null)
+                // After giving up, the pending callback of the file that failed receives null.
+                if (fileInfoData.ResType == EResType.Op && this.loadCdnOpInfoCallback != null)
                 {
                     this.loadCdnOpInfoCallback(null);
                     this.loadCdnOpInfoCallback = null;
+                }
+                else if (fileInfoData.ResType != EResType.Op && this.loadCdnInfoCallback != null)
+                {
+                    this.loadCdnInfoCallback(null);
+                    this.loadCdnInfoCallback = null;
                 }
                 
                 if (fileInfoData.ResType == EResType.Op)

@@ -47,19 +47,30 @@ namespace EVVONEX.Tests
             }
         }
 
-        [Fact]
-        public void AFailingDownloadIsTriedFiveTimesThenAnsweredWithNull()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AFailingDownloadIsTriedFiveTimesThenAnsweredWithNull(bool hotInfo)
         {
+            TestDirs.NewPersistent();
             using (TestHttp http = new TestHttp())
             {
                 PathManager.OpInfoUrl = http.Url + "optional/opinfo.txt";
                 bool answered = false;
-                FileInfoDic opList = new FileInfoDic();
+                FileInfoDic list = new FileInfoDic();
+                BaseDelegate<FileInfoDic> callback = l => { answered = true; list = l; };
 
-                ResFileManager.Instance.LoadCdnOpInfo(list => { answered = true; opList = list; });
+                if (hotInfo)
+                {
+                    ResFileManager.Instance.LoadCdnInfo(callback);
+                }
+                else
+                {
+                    ResFileManager.Instance.LoadCdnOpInfo(callback);
+                }
                 TestDirs.Step(() => answered);
 
-                Assert.Null(opList);
+                Assert.Null(list);
                 Assert.Equal(5, http.Requests);
             }
         }
