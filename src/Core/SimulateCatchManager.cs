@@ -269,7 +269,7 @@ namespace EVVONEX.Core
                                 targetRadius = target.ActData.Radius;
                             }
                             Vector2 targetPos = new Vector2(target.Pos.x, target.Pos.z);
-                            float dis = Vector2.Distance(casterPos, targetPos);
+                            float dis = Vector2.Distance(catchPos, targetPos);
                             if (dis <= radius + targetRadius)
                             {
                                 actorList.Add(target);
@@ -298,7 +298,7 @@ namespace EVVONEX.Core
                             }
                             Vector2 targetPos = new Vector2(target.Pos.x, target.Pos.z);
                             Vector2 toTargetVec = targetPos - catchCenterPos;
-                            float dis = Vector2.Distance(casterPos, targetPos);
+                            float dis = Vector2.Distance(catchCenterPos, targetPos);
                             if (dis <= radius + targetRadius)
                             {
                                 // Vector2.Angle returns an unsigned angle from 0 to 180 degrees,

@@ -54,19 +54,24 @@ namespace EVVONEX.Tests
         }
 
         // A circle of radius (maxDis - minDis) / 2, a 90 degree fan of radius 6, and a box 2 wide
-        // and 6 long ahead that turns with the facing; each reaches a target's edge (radius 0.5).
+        // and 6 long ahead that turns with the facing; each reaches a target's edge (radius 0.5)
+        // and is centred offsetZ from the caster.
         [Theory]
-        [InlineData(ESkillRangeType.Circle, 0, 8, 0, 1, -4.4f, 0, 0, 4.6f)]
-        [InlineData(ESkillRangeType.Fan, 90, 12, 0, 1, 1, 5, 5, 1)]
-        [InlineData(ESkillRangeType.Square, 2, 6, 0, 1, 1.4f, 6.4f, 2, 3)]
-        [InlineData(ESkillRangeType.Square, 2, 6, 1, 0, 5, 0.9f, 0, 5)]
-        public void SkillHitsEnemiesInsideItsShapeAtItsTimes(ESkillRangeType type, float width, float maxDis, float faceX, float faceZ, float inX, float inZ, float outX, float outZ)
+        [InlineData(ESkillRangeType.Circle, 0, 8, 0, 1, -4.4f, 0, 0, 4.6f, 0)]
+        [InlineData(ESkillRangeType.Circle, 0, 8, 0, 1, 0, 9.4f, 0, -4.4f, 5)]
+        [InlineData(ESkillRangeType.Fan, 90, 12, 0, 1, 1, 5, 5, 1, 0)]
+        [InlineData(ESkillRangeType.Fan, 90, 12, 0, 1, 0, 1, 0, 6, -5)]
+        [InlineData(ESkillRangeType.Square, 2, 6, 0, 1, 1.4f, 6.4f, 2, 3, 0)]
+        [InlineData(ESkillRangeType.Square, 2, 6, 1, 0, 5, 0.9f, 0, 5, 0)]
+        public void SkillHitsEnemiesInsideItsShapeAtItsTimes(ESkillRangeType type, float width, float maxDis, float faceX, float faceZ, float inX, float inZ, float outX, float outZ, float offsetZ)
         {
             World.Reset();
             Actor inside = World.Monster(inX, inZ);
             Actor outside = World.Monster(outX, outZ);
+            SkillEffectEContAfterOp skill = Skill(type, width, maxDis);
+            skill.offset = new Vector3(0, 0, offsetZ);
 
-            Dictionary<Actor, List<float>> hits = Cast(Skill(type, width, maxDis), new Vector3(faceX, 0, faceZ), inside, outside);
+            Dictionary<Actor, List<float>> hits = Cast(skill, new Vector3(faceX, 0, faceZ), inside, outside);
 
             Assert.Equal(2, hits[inside].Count);
             Assert.InRange(hits[inside][0], 0.1f, 0.121f);
