@@ -72,9 +72,9 @@ namespace EVVONEX.Core
 			{
 				AnimatorStateInfo aInfo = storyAni.GetCurrentAnimatorStateInfo (0);
 				float time = aInfo.normalizedTime;
-				// With loop equal to 1 playback stops once the first state passes its end
-				// (normalizedTime above 1); other values leave the animator running.
-				if (time > 1 && loop == 1) 
+				// Unless loop is 1, playback stops once the first state passes its end
+				// (normalizedTime above 1); a looping story leaves the animator running.
+				if (time > 1 && loop != 1) 
 				{
 					StopPlay ();
 				}

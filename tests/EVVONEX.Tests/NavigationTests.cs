@@ -247,7 +247,7 @@ namespace EVVONEX.Tests
         {
             int storyStates = 0;
             NotificationManager.Instance.AddListener(ENotificationInfo.BossStoryState, (id, content) => storyStates++, EListenerPriority.Low);
-            StoryManager.Instance.PlayStory("1", 100101, 1, 1, null);
+            StoryManager.Instance.PlayStory("1", 100101, 1, 0, null);
             GameObject story = null;
             TestDirs.Step(() => (story = GameObject.Find("story_1")) != null);
 
