@@ -166,7 +166,14 @@ namespace EVVONEX.Core
             }
             isPhpReqSuccess = 1;
             CustomDebug.Log("#hotRes  php 数据返回:" + content.Length + ",content:" + content);
-            HttpRspInfo hri = JsonUtility.FromJson<HttpRspInfo>(content);
+            HttpRspInfo hri;
+            try {
+                hri = JsonUtility.FromJson<HttpRspInfo>(content);
+            }
+            catch (Exception) {
+                // A reply that is not JSON has no state, so it is retried like any unknown state.
+                hri = new HttpRspInfo();
+            }
             switch (hri.state) {
                 case "failed": {
                         DealPhpFailedData();

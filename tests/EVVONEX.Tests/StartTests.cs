@@ -144,17 +144,30 @@ namespace EVVONEX.Tests
             Assert.Equal(File.ReadAllBytes(Path.Combine(ContentDir, "hot", "ui", "login.ab")), File.ReadAllBytes(PathManager.BaseInfoPath + "ui/login.ab"));
         }
 
-        [Fact]
-        public void VersionServiceDownIsAskedFourTimesThenAgainFromTheTip()
+        [Theory]
+        [InlineData(null, "wReq.error")]
+        [InlineData("not json", "php.error")]
+        public void VersionServiceDownOrUnreadableIsAskedFourTimesThenAgainFromTheTip(string reply, string error)
         {
             string url = FreeUrl();
+            TestHttp http = null;
+            if (reply != null)
+            {
+                http = new TestHttp();
+                http.Files[""] = reply;
+                url = http.Url;
+            }
             PathManager.DKMPHPPort = url;
             main = new GameObject("MainUpdate");
             main.AddComponent<MainUpdate>();
 
             TestDirs.Step(() => GUI.FrameLabels.Contains(GameTips.PhpFile()));
-            Assert.Equal(4, logs.FindAll(l => l.Contains("wReq.error")).Count);
+            Assert.Equal(4, logs.FindAll(l => l.Contains(error)).Count);
 
+            if (http != null)
+            {
+                http.Dispose();
+            }
             StartServer(url);
             GUI.QueueClick(660, 528);   // the confirm button, at 1280x720
             TestDirs.Step(Ready);
