@@ -459,8 +459,12 @@ namespace EVVONEX.Core
             else
             {
                 // Another map or server: request the transfer. CheckWhenRunning clears isRunning
-                // once the current map ID matches.
-                DoSendTransToServer(jpi.dupID, jpi.serverID);
+                // once the current map ID matches. A map that cannot be asked for fails the task.
+                if (!DoSendTransToServer(jpi.dupID, jpi.serverID))
+                {
+                    MissionFail();
+                    return;
+                }
                 jpi.eventType = EeventType.ChangeDup;
                 jpi.isRunning = true;
             }
@@ -642,18 +646,18 @@ namespace EVVONEX.Core
         }
 
         /// <summary>
-        /// The callback runs before infoArray is cleared; the stopwatch only measures the time
-        /// spent in the callback.
+        /// infoArray is cleared before the callback runs, so the callback may start a new task; the
+        /// stopwatch only measures the time spent in the callback.
         /// </summary>
         void DoWhenAllFinish()
         {
+            infoArray = null;
             if (callback != null)
             {
                 stopWatch.StartCheck();
                 callback(true);
                 stopWatch.StopCheck();
             }
-            infoArray = null;
         }
 
 
@@ -669,14 +673,17 @@ namespace EVVONEX.Core
             SkillsOnPlayerManager.Instance.ChangeAIState(result, true);
         }
 
-        void DoSendTransToServer(int id, int serverId)
+        /// <summary>
+        /// Returns whether the transfer request was sent.
+        /// </summary>
+        bool DoSendTransToServer(int id, int serverId)
         {
             DupConfigECont dupCfg = DupTable.GetDupConfigByID(id);
             if (dupCfg == null)
             {
                 // Maps missing from the config send no request and only write a log entry.
                 CustomDebug.Log(id + "地图未配置");
-                return;
+                return false;
             }
 
             bool isOpen = MapManager.Instance.CheckIsOpen(id);
@@ -685,11 +692,13 @@ namespace EVVONEX.Core
             if (dupCfg.dupGroup > 0 || isOpen)
             {
                 SendTransDupInfo(id, serverId);
+                return true;
             }
             else
             {
                 string text = TextTable.GetTextByID(7757);  //"副本关闭"
                 WarningTextManager.Instance.Show(text);
+                return false;
             }
         }
 

@@ -66,17 +66,23 @@ namespace EVVONEX.Tests
             Jump.AddNavigationPos(Vector3.zero, Done);
             Assert.False(Jump.IsJumping);
 
+            // The first arrival's callback starts the walk to the next point.
             Vector3 point = new Vector3(6, 0, 8);
-            Jump.AddNavigationPos(point, Done);
+            Vector3 next = new Vector3(-6, 0, 8);
+            Jump.AddNavigationPos(point, ok =>
+            {
+                Done(ok && Vector3.Distance(World.Player.Pos, point) < 1);
+                Jump.AddNavigationPos(next, Done);
+            });
             bool walked = false;
             TestDirs.Step(() =>
             {
                 walked |= World.Player.ActStateControl.currentState == CusProtobuf.ECharactorStateECont.MoveState;
-                return results.Count > 0;
+                return results.Count > 1;
             });
-            Assert.Equal(new[] { true }, results);
+            Assert.Equal(new[] { true, true }, results);
             Assert.True(walked);
-            Assert.True(Vector3.Distance(World.Player.Pos, point) < 1);
+            Assert.True(Vector3.Distance(World.Player.Pos, next) < 1);
             Assert.False(Jump.IsJumping);
         }
 
@@ -144,20 +150,21 @@ namespace EVVONEX.Tests
             Assert.Equal(new object[] { npc.ActData }, clicked);
         }
 
+        // A map the client cannot ask for fails the task; one the server refuses cancels it.
         [Theory]
         [InlineData(new int[] { 1001 }, false, false, null)]
         [InlineData(new int[] { 9999, 1 }, false, true, null)]
         [InlineData(new int[] { 2001, 1 }, false, true, "This map is closed")]
         [InlineData(new int[] { 3001, 1 }, true, false, null)]
-        public void TaskIntoAnotherMapIsRefusedOrAsked(int[] ids, bool asked, bool stillJumping, string warning)
+        public void TaskIntoAnotherMapIsRefusedOrAsked(int[] ids, bool asked, bool failed, string warning)
         {
             Jump.AddNavigationTask(ids, Done);
             int frames = 0;
-            TestDirs.Step(() => ++frames > 50 && Jump.IsJumping == stillJumping);
+            TestDirs.Step(() => ++frames > 50 && !Jump.IsJumping);
 
             Assert.Equal(asked, Count("TransferSceneReq") == 1);
-            Assert.Equal(stillJumping, Jump.IsJumping);
-            Assert.Empty(results);
+            Assert.False(Jump.IsJumping);
+            Assert.Equal(failed ? new[] { false } : new bool[0], results);
             Assert.Equal(1001, LevelManager.Instance.CurrentDupID);
             Assert.Equal(warning != null, GUI.FrameLabels.Contains(warning));
         }
