@@ -470,7 +470,7 @@ namespace EVVONEX.Core
             }
             // JumpPointInfo is a struct, so changes to jpi are lost unless written back here. The
             // early returns above skip this on purpose, so the same unchanged step is retried next
-            // frame.
+            // frame, or, after a failed transfer, there is no task left to write to.
             infoArray[currentIndex] = jpi;
         }
 
