@@ -116,7 +116,7 @@ namespace EVVONEX.UI
         {
             base.Show(actor);
             // RequestRes may return before the resource is loaded; UILoaded replaces hudComp when
-            // loading finishes, so ShowData here may do nothing if hudComp is still null.
+            // loading finishes and shows the data then, so ShowData here may do nothing.
             hudComp = UICompInstanceManager.Instance.RequestRes(playerhudID, UILoaded);
             ShowData(actor);
         }
@@ -328,13 +328,14 @@ namespace EVVONEX.UI
         }
 
         /// <summary>
-        /// Loaded callback: stores the real instance and reapplies any text built while the
-        /// resource was still loading.
+        /// Loaded callback: stores the real instance, reapplies any text built while the resource
+        /// was still loading and fills every line.
         /// </summary>
         private void UILoaded(string compName, UICompInstance compInstance)
         {
             hudComp = compInstance;
             SetData();
+            ShowData(actor);
         }
 
         private void SetData()
@@ -384,9 +385,9 @@ namespace EVVONEX.UI
             }
             if (StoryManager.Instance.IsPlaying())
             {
-                return actor.IsInMarryStory ? "#49FF70FF" : "FFFFFFFF";
+                return actor.IsInMarryStory ? "#49FF70FF" : "#FFFFFFFF";
             }
-            return actor.IsUnderPlayControl ? "#49FF70FF" : "FFFFFFFF";
+            return actor.IsUnderPlayControl ? "#49FF70FF" : "#FFFFFFFF";
         }
 
         private void OnRedNameStateChange()
@@ -420,9 +421,8 @@ namespace EVVONEX.UI
                 }
                 overHeadContent = string.Format("<color={0}>{1}{2}{3}</color>", color, titleStr, nickname, peakLvlStr);
                 hudComp.SetTextByID(textID, overHeadContent);
-                // Stores the wrapped string, while OnLateProcess compares it against the raw
-                // titleName.
-                lastTitleName = titleStr;
+                // Stores the raw titleName, which OnLateProcess compares to see a new title.
+                lastTitleName = actor.ActData.titleName;
             }
         }
 
@@ -457,7 +457,7 @@ namespace EVVONEX.UI
             string title = actor.ActData.titleName;
             if (!string.Equals(title, lastTitleName))
             {
-                SetData();
+                SetBaseName();
             }
             // Layout must run after the root is moved so each line is placed relative to the new
             // screen position.
@@ -492,7 +492,7 @@ namespace EVVONEX.UI
             string title = actor.ActData.titleName;
             if (!string.Equals(title, lastTitleName))
             {
-                SetData();
+                SetBaseName();
             }
             SetPos(wp);
             CheckBubble();

@@ -69,7 +69,7 @@ namespace EVVONEX.Tests
             UICompInstance ui = Hud(bob);
             TestDirs.Step(() => SpriteName(ui, "energy_img") != null);
 
-            Assert.Equal("<color=FFFFFFFF>[013#01#Hero#s]Bob[015#01#peak_2#s]</color>", Text(ui, "playerhudtext"));
+            Assert.Equal("<color=#FFFFFFFF>[013#01#Hero#s]Bob[015#01#peak_2#s]</color>", Text(ui, "playerhudtext"));
             Assert.Equal("[Guild]Lions", Text(ui, "ghtext"));
             Assert.Equal("Amy", Text(ui, "marry_txt"));
             Assert.Equal("<color='#2a94f7'>[Other server]S2</color>", Text(ui, "txt_server_name"));
@@ -93,6 +93,10 @@ namespace EVVONEX.Tests
                 string id = new[] { "txt_hang", "playerhudtext", "marry_txt", "ghtext", "txt_server_name" }[i];
                 Assert.Equal(head.y + 25 * (i + 1) * UIRoot.ScaleFactorBaseOn720, View(ui, id).transform.position.y, 3);
             }
+
+            bob.ActData.titleName = "King";
+            Frames(1);
+            Assert.Equal("<color=#FFFFFFFF>[013#01#King#s]Bob[015#01#peak_2#s]</color>", Text(ui, "playerhudtext"));
 
             bob.Bubble.SetContent("old", TimeManager.Instance.NowTime - 3000);
             Frames(1);
@@ -260,7 +264,7 @@ namespace EVVONEX.Tests
         }
 
         [Theory]
-        [InlineData(false, 0, null, 1, 1, "<color=FFFFFFFF>Bob</color>", true)]
+        [InlineData(false, 0, null, 1, 1, "<color=#FFFFFFFF>Bob</color>", true)]
         [InlineData(true, 0, null, 99, 3, "<color=#49FF70FF>Bob</color>", false)]// title without icon
         [InlineData(true, 1, "Ace", 100, 2, "<color=#FF4141>[012#01#Ace#s]Bob[015#01#peak_1#s]</color>", true)]
         public void NameLineColourTitleAndPeakMarkupAndHonourIcon(bool own, int redName, string title, int level, int honorID, string expected, bool honourShown)
