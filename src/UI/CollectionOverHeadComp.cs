@@ -29,6 +29,8 @@ namespace EVVONEX.UI
             // Subscribed once the resource loads and removed in OnDestroy; each refresh
             // notification reruns Show.
             NotificationManager.Instance.AddListener(ENotificationInfo.BossRefreshTimeUpdate, Show, EListenerPriority.Low);
+            // A layout loaded after Show is filled now.
+            Show(actor);
         }
 
         private void SetData()
@@ -54,7 +56,8 @@ namespace EVVONEX.UI
                 hudComp = UICompInstanceManager.Instance.RequestRes(playerhudID, UILoaded);
             }
             base.Show(actor);
-            if (actor == null) return;
+            // Until the layout is loaded there is nothing to fill; UILoaded shows it then.
+            if (actor == null || hudComp == null) return;
             this.actor = actor;
             hudComp.SetIDActive(textID, true);
             hudComp.SetIDActive(stateID, false);

@@ -22,6 +22,11 @@ namespace EVVONEX.UI{
         private void UILoaded(string compName, UICompInstance compInstance)
         {
             hudComp = compInstance;
+            // A layout loaded after Show still needs the name.
+            if (!string.IsNullOrEmpty(overHeadContent))
+            {
+                hudComp.SetTextByID(titleID, overHeadContent);
+            }
         }
         
         public override void Show(Actor actor)

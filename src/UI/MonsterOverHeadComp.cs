@@ -28,6 +28,14 @@ namespace EVVONEX.UI
         {
             hudComp = compInstance;
             SetData();
+            // A layout loaded after Show still needs the bar parts of its actor's kind.
+            if (actor != null)
+            {
+                bool showBar = actor.ActData.ActorType != EActorType.Collection;
+                hudComp.SetIDActive(picID, showBar);
+                hudComp.SetIDActive(glassID, showBar);
+                hudComp.SetIDActive(bgID, showBar);
+            }
         }
 
         private void SetData()
@@ -55,16 +63,22 @@ namespace EVVONEX.UI
             if (actor.ActData.ActorType == EActorType.Collection)
             {
                 nname = CollectionData.GetShowName(actor, nname);
-                hudComp.SetIDActive(picID, false);
-                hudComp.SetIDActive(glassID, false);
-                hudComp.SetIDActive(bgID, false);
+                if (hudComp != null)
+                {
+                    hudComp.SetIDActive(picID, false);
+                    hudComp.SetIDActive(glassID, false);
+                    hudComp.SetIDActive(bgID, false);
+                }
             }
             else
             {
                 nname = OnLineMonsterData.CheckMonsterSpecialName(actor,nname,2);
-                hudComp.SetIDActive(picID, true);
-                hudComp.SetIDActive(glassID, true);
-                hudComp.SetIDActive(bgID, true);
+                if (hudComp != null)
+                {
+                    hudComp.SetIDActive(picID, true);
+                    hudComp.SetIDActive(glassID, true);
+                    hudComp.SetIDActive(bgID, true);
+                }
             }
             overHeadContent = nname;
             if (hudComp != null)
