@@ -47,11 +47,13 @@ namespace EVVONEX.UI{
 
         /// <summary>
         /// Formats seconds as HH:MM:SS with fractions floored, e.g. 3725.8 gives "01:02:05", then
-        /// puts it into the {0} slot of addText. Hours are not capped at 24.
+        /// puts it into the {0} slot of addText. Hours are not capped at 24; a time already past
+        /// shows as 00:00:00.
         /// </summary>
         public static string ChangeFloatTimeToDspTime(float time, string addText)
         {
             int itime = Mathf.FloorToInt(time);
+            if (itime < 0) itime = 0;
             int hour = Mathf.FloorToInt(itime / 3600f);
             float ltime = itime % 3600;
             int min = Mathf.FloorToInt(ltime / 60f);

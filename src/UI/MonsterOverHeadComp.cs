@@ -102,9 +102,9 @@ namespace EVVONEX.UI
             {
                 float curhp = (float)actor.ActData.HP;
                 float maxhp = (float) actor.ActData.MaxHP;
-                // Ratio of current to maximum HP, e.g. 250/1000 gives 0.25; a MaxHP of 0 makes
-                // this a float division by zero.
-                float percent = curhp/maxhp;
+                // Ratio of current to maximum HP, e.g. 250/1000 gives 0.25; a MaxHP of 0 gives an
+                // empty bar.
+                float percent = maxhp > 0 ? curhp/maxhp : 0;
                 imageView.SetPercentSize(percent);
                 hudComp.SetGOPos(pos);
             }
