@@ -160,6 +160,7 @@ namespace EVVONEX.Tests
             PathManager.DKMPHPPort = url;
             main = new GameObject("MainUpdate");
             main.AddComponent<MainUpdate>();
+            EngineLoop.Step();// drops the labels an earlier test left
 
             TestDirs.Step(() => GUI.FrameLabels.Contains(GameTips.PhpFile()));
             Assert.Equal(4, logs.FindAll(l => l.Contains(error)).Count);
