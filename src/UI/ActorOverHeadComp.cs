@@ -447,7 +447,6 @@ namespace EVVONEX.UI
             float zHight = riderHeight + actor.ActData.Height;
             Vector3 realHeadPos = actor.Pos + new Vector3(0, zHight, 0);
             Vector3 wp = HUDManager.Instance.ChangeWorldPosToScreenPos(realHeadPos);
-            wp = wp;
             if (hudComp != null)
             {
                 Vector2 pos = new Vector2(wp.x, wp.y);
@@ -482,7 +481,6 @@ namespace EVVONEX.UI
             }
             Vector3 realHeadPos = GetActorPos(storyid, main);
             Vector3 wp = HUDManager.Instance.ChangeWorldPosToScreenPos(realHeadPos);
-            wp = wp;
             if (hudComp != null)
             {
                 Vector2 pos = new Vector2(wp.x, wp.y);

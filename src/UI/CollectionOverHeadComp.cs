@@ -118,7 +118,6 @@ namespace EVVONEX.UI
             
             Vector3 realHeadPos = actor.Pos + new Vector3(0, actor.ActData.Height, 0);
             Vector3 wp = HUDManager.Instance.ChangeWorldPosToScreenPos(realHeadPos);
-            wp = wp;
             Vector2 pos = new Vector2(wp.x, wp.y);
             if (hudComp != null)
             {
