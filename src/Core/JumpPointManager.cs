@@ -275,7 +275,7 @@ namespace EVVONEX.Core
             Actor player = ActorManager.Instance.Player;
 
             SkillsOnPlayerManager.Instance.ChangeAIState(false, false);
-            int count = (int)(ids.Length * 0.5f);
+            int count = ids.Length / 2;
             infoArray = new JumpPointInfo[count];
             for (int i = 0; i < ids.Length; i += 2)
             {
@@ -287,7 +287,7 @@ namespace EVVONEX.Core
                 jpi.nodeID = id;
                 // The same server ID applies to every point of the task.
                 jpi.serverID = serverID;
-                int index = (int)(i * 0.5f);
+                int index = i / 2;
                 infoArray[index] = jpi;
             }
             currentIndex = 0;

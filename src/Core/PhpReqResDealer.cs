@@ -311,7 +311,7 @@ namespace EVVONEX.Core
         /// <summary>
         /// 资源更新后的清理工作。
         /// </summary>
-        private System.Collections.IEnumerator EndUpdateRes() {
+        private IEnumerator EndUpdateRes() {
             CustomDebug.Log("#hotRes   处理热更流程完毕后的数据  ");
             // The new version is committed before the file moves, so the persistent info records
             // hotVersion.

@@ -382,12 +382,12 @@ namespace EVVONEX.Core
                 
                 if (fileInfoData.ResType == EResType.Op)
                 {
-                    CustomDebug.LogError.Invoke("#hotRes cdn的opinfo文件下载失败:" + fileInfoData.RelatePath + ",fileInfoData.FailtureTime :" + fileInfoData.FailtureTime);
+                    CustomDebug.LogError("#hotRes cdn的opinfo文件下载失败:" + fileInfoData.RelatePath + ",fileInfoData.FailtureTime :" + fileInfoData.FailtureTime);
                 }
                 else
                 {
 
-                    CustomDebug.LogError.Invoke("#hotRes cdn的info文件下载失败:" + fileInfoData.RelatePath + ",fileInfoData.FailtureTime :" + fileInfoData.FailtureTime);
+                    CustomDebug.LogError("#hotRes cdn的info文件下载失败:" + fileInfoData.RelatePath + ",fileInfoData.FailtureTime :" + fileInfoData.FailtureTime);
                 }
             }
         }

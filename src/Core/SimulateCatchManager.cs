@@ -338,7 +338,7 @@ namespace EVVONEX.Core
                             // axis and turns the facing onto +y. After that, x is the sideways
                             // offset and y is the distance along the facing.
                             Quaternion rot = Quaternion.FromToRotation(forward, direction);
-                            Vector2 resultVec = (Vector2)(rot * realSpacePos);
+                            Vector2 resultVec = rot * realSpacePos;
                             float targetRadius = target.ActData.Radius;
                             // The box is widened by the target's radius on every side. For
                             // example, width 4 and radius 0.5 accept |x| up to 2.5, and y from

@@ -100,7 +100,7 @@ namespace EVVONEX.Core
 			storyGO.transform.localScale = Vector3.one;
 			storyAni = storyGO.GetComponent<Animator> ();
 			// Advances the animator by the timestamp in seconds so playback can resume mid-scene.
-			storyAni.Update ((float)timestamp);
+			storyAni.Update (timestamp);
 			AnimatorStateInfo aInfo = storyAni.GetCurrentAnimatorStateInfo (0);
 			Scene.OCTreeManager.Instance.StartCamPosState (aInfo.length);
 		}

@@ -70,7 +70,7 @@ namespace EVVONEX.UI{
             {
                 // Cached in a static field, so every instance uses the time followed by the same
                 // suffix text.
-                addText = "{0}" + TextTable.GetTextByID((int)7036);
+                addText = "{0}" + TextTable.GetTextByID(7036);
             }
             return ChangeFloatTimeToDspTime(time, addText);
         }

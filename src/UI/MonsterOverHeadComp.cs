@@ -99,8 +99,8 @@ namespace EVVONEX.UI
             // updated.
             if (imageView != null)
             {
-                float curhp = (float)actor.ActData.HP;
-                float maxhp = (float) actor.ActData.MaxHP;
+                float curhp = actor.ActData.HP;
+                float maxhp = actor.ActData.MaxHP;
                 // Ratio of current to maximum HP, e.g. 250/1000 gives 0.25; a MaxHP of 0 gives an
                 // empty bar.
                 float percent = maxhp > 0 ? curhp/maxhp : 0;
