@@ -947,8 +947,8 @@ namespace EVVONEX.Core
                 while ((toFindCollection == null || toFindCollection.Count == 0)
                 && resultLevel < GetCurrentIndex() && whileCount < maxWhileCount)
                 {
-                    List<Actor> actors = FindHighestPriorityActors(ref resultLevel, resultLevel);
-                    
+                    // Refills the shared list that toFindCollection already is.
+                    FindHighestPriorityActors(ref resultLevel, resultLevel);
                     if (toFindCollection.Contains(target))
                     {
                         toFindCollection.Remove(target);

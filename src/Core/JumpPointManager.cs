@@ -272,8 +272,6 @@ namespace EVVONEX.Core
                 return;
             }
 
-            Actor player = ActorManager.Instance.Player;
-
             SkillsOnPlayerManager.Instance.ChangeAIState(false, false);
             int count = ids.Length / 2;
             infoArray = new JumpPointInfo[count];
@@ -371,8 +369,7 @@ namespace EVVONEX.Core
                 }
                 else
                 {
-                    bool isNavToTarget = false;
-                    isNavToTarget = CheckWhenRunning(jpi);
+                    bool isNavToTarget = CheckWhenRunning(jpi);
                     if (isNavToTarget)
                     {
                         if (currentIndex == infoArray.Length - 1)
@@ -498,12 +495,12 @@ namespace EVVONEX.Core
         /// radii, snapped to the navmesh. Example: player radius 0.5 +0.5 while riding, NPC radius
         /// 0.8, gives 1.8 m from the NPC toward the player.
         /// </summary>
-        Vector3 GetPosBeforeNPCTarget(Vector3 npcPOS,int nodeID)
+        Vector3 GetPosBeforeNPCTarget(Vector3 npcPos,int nodeID)
         {
             var playActor = ActorManager.Instance.Player;
             if(playActor==null)
             {
-                return npcPOS;
+                return npcPos;
             }
 
             float playerBoundRadis = playActor.ActData.Radius;
@@ -521,11 +518,10 @@ namespace EVVONEX.Core
             float changeToNpcSafeDis = playerBoundRadis + npcBoundRadis;
 
             Vector3 playPos = playActor.Pos;
-            Vector3 npcPos = npcPOS;
             // If the player stands exactly on the NPC, this direction is zero and the result is
             // the NPC position itself.
             Vector3 vec = (playPos - npcPos).normalized;
-            Vector3 changeToNpcSafePos = npcPOS + vec * changeToNpcSafeDis;
+            Vector3 changeToNpcSafePos = npcPos + vec * changeToNpcSafeDis;
             changeToNpcSafePos = NavmeshManager.Instance.FindNearestPt(changeToNpcSafePos);
             return changeToNpcSafePos;
         }

@@ -317,7 +317,6 @@ namespace EVVONEX.Core
                         float width = skillEffect.width;
                         float minDis = skillEffect.minDis;
                         float maxDis = skillEffect.maxDis;
-                        float len = maxDis - minDis;
                         Vector3 offset = skillEffect.offset;
                         Vector3 center = casterPosition + offset;
                         Vector2 catchCenter = new Vector2(center.x, center.z);
@@ -333,7 +332,6 @@ namespace EVVONEX.Core
                             Vector2 realSpacePos = targetPos - catchCenter;
 
                             Vector2 direction = new Vector2(0, 1);
-                            Vector2 sub = direction - forward;
                             // Vector2 converts to Vector3 with z = 0, so this rotates about the z
                             // axis and turns the facing onto +y. After that, x is the sideways
                             // offset and y is the distance along the facing.

@@ -233,7 +233,6 @@ namespace EVVONEX.UI
         private bool SetServerName(string name)
         {
             bool showServername = false;//是否可以显示
-            bool isSelf = (actor == ActorManager.Instance.Player);
             string color = ColorString.blue;
             if (CrossManager.Instance.serverType > 0)
             {
