@@ -331,11 +331,11 @@ namespace EVVONEX.Core
             // is tried. An empty Boss tier falls through to Monster with resultLevel 3. The actor
             // argument only sets the side used for guild, team and camp comparison; range is
             // always measured from the player.
-            Actor NPC = actor;
-            if (NPC == null)
+            Actor refActor = actor;
+            if (refActor == null)
             {
-                NPC = ActorManager.Instance.Player;
-                if (NPC == null)
+                refActor = ActorManager.Instance.Player;
+                if (refActor == null)
                 {
                     return null;
                 }
@@ -346,7 +346,7 @@ namespace EVVONEX.Core
             if (LevelManager.Instance.DupGroup == 4007)
             {
                 localtList = FindActorsByType(ETargetType.Ignore
-                    , NPC, localtList);
+                    , refActor, localtList);
                 return localtList;
             }
 
@@ -354,24 +354,24 @@ namespace EVVONEX.Core
             {
                 case EAttackPolicy.all:
                     localtList = FindActorsByType(ETargetType.RedName
-                        , NPC, localtList);
+                        , refActor, localtList);
                     if (localtList.Count == 0 || banLevel >= 1)
                     {
                         localtList = FindActorsByType(ETargetType.DifGuildAndTeam
-                            , NPC, localtList);
+                            , refActor, localtList);
                         if (localtList.Count == 0 || banLevel >= 2)
                         {
                             localtList = FindActorsByType(ETargetType.Boss
-                            ,NPC, localtList);
+                            ,refActor, localtList);
 
                             if (localtList.Count == 0 || banLevel >= 3)
                             {
                                 localtList = FindActorsByType(ETargetType.SameGuildOrTeam
-                                    , NPC, localtList);
+                                    , refActor, localtList);
                                 if (localtList.Count == 0 || banLevel >= 4)
                                 {
                                     localtList = FindActorsByType(ETargetType.Monster
-                                        , NPC, localtList);
+                                        , refActor, localtList);
                                     resultLevel = 5;
                                     return localtList;
                                 }
@@ -400,21 +400,21 @@ namespace EVVONEX.Core
                         return localtList;
                     }
                 case EAttackPolicy.force:
-                    localtList = FindActorsByType(ETargetType.RedName, NPC, localtList);
+                    localtList = FindActorsByType(ETargetType.RedName, refActor, localtList);
                     if (localtList.Count == 0 || banLevel >= 1)
                     {
                         localtList = FindActorsByType(ETargetType.DifGuildAndTeam
-                            , NPC, localtList);
+                            , refActor, localtList);
                         if (localtList.Count == 0 || banLevel >= 2)
                         {
                             localtList = FindActorsByType(ETargetType.Boss
-                                , NPC, localtList);
+                                , refActor, localtList);
 
                             if (localtList.Count == 0 || banLevel >= 3)
                             {
 
                                 localtList = FindActorsByType(ETargetType.Monster
-                                    , NPC, localtList);
+                                    , refActor, localtList);
                                 resultLevel = 4;
                                 return localtList;
                             }
@@ -440,15 +440,15 @@ namespace EVVONEX.Core
                     // so the search starts at Boss.
                     if (CanSelectRedNameInCurDupType())
                     {
-                        localtList = FindActorsByType(ETargetType.RedName, NPC, localtList);
+                        localtList = FindActorsByType(ETargetType.RedName, refActor, localtList);
                     }
                     
                     if (localtList.Count == 0 || banLevel >= 1)
                     {
-                        localtList = FindActorsByType(ETargetType.Boss, NPC, localtList);
+                        localtList = FindActorsByType(ETargetType.Boss, refActor, localtList);
                         if (localtList.Count == 0 || banLevel >= 2)
                         {
-                            localtList = FindActorsByType(ETargetType.Monster, NPC, localtList);
+                            localtList = FindActorsByType(ETargetType.Monster, refActor, localtList);
                             resultLevel = 3;
                             return localtList;
                         }
@@ -465,13 +465,13 @@ namespace EVVONEX.Core
                     }
                 case EAttackPolicy.defense:
                 case EAttackPolicy.invade:
-                    localtList = FindActorsByType(ETargetType.DifInvadeSide, NPC, localtList);
+                    localtList = FindActorsByType(ETargetType.DifInvadeSide, refActor, localtList);
                     if (localtList.Count == 0 || banLevel >= 1)
                     {
-                        localtList = FindActorsByType(ETargetType.Boss, NPC, localtList);
+                        localtList = FindActorsByType(ETargetType.Boss, refActor, localtList);
                         if (localtList.Count == 0 || banLevel >= 2)
                         {
-                            localtList = FindActorsByType(ETargetType.Monster, NPC, localtList);
+                            localtList = FindActorsByType(ETargetType.Monster, refActor, localtList);
                             resultLevel = 3;
                             return localtList;
                         }
@@ -540,8 +540,8 @@ namespace EVVONEX.Core
 
                 // This is the same range check that IsRedName treats as a safe zone; actors inside
                 // it are never auto-targeted.
-                bool isPointInPointCheck = DupDataManager.Instance.CheckIfIsInRange(act);
-                if (isPointInPointCheck)
+                bool isInRange = DupDataManager.Instance.CheckIfIsInRange(act);
+                if (isInRange)
                 {
                     continue;
                 }
@@ -729,8 +729,8 @@ namespace EVVONEX.Core
             {
                 return false;
             }
-            bool isInDupType = DupDataManager.Instance.CheckIfIsInRange(target);
-            if (isInDupType) // 安全区内的红名不选中
+            bool isInRange = DupDataManager.Instance.CheckIfIsInRange(target);
+            if (isInRange) // 安全区内的红名不选中
             {
                 return false;
             }
@@ -1149,16 +1149,16 @@ namespace EVVONEX.Core
 
             // Returns the first tab-selectable actor after excludeTarget in list order, with no
             // wrap-around. Returns null when excludeTarget is missing or has nothing after it.
-            int indexDir = -1;
+            int nextIndex = -1;
 
             for (int i = 0; i < toFindCollection.Count; i++)
             {
                 Actor act = toFindCollection[i];
                 if (excludeTarget == act)
                 {
-                    indexDir = i + 1;
+                    nextIndex = i + 1;
                 }
-                else if (indexDir >= 0 && indexDir == i)
+                else if (nextIndex >= 0 && nextIndex == i)
                 {
                     if (act.CanBeTabSelected())
                     {
@@ -1168,7 +1168,7 @@ namespace EVVONEX.Core
                     {
                         // An unselectable actor pushes the wanted index one further, so the
                         // following actor is tried.
-                        indexDir++;
+                        nextIndex++;
                     }
                 }
             }

@@ -39,9 +39,9 @@ namespace EVVONEX.Core
         /// </summary>
         private int fontSize = 20;
         /// <summary>
-        /// 血量系数
+        /// Progress fraction, 0 to 1
         /// </summary>
-        private float bloodVlaue = 0;
+        private float progressValue = 0;
 
         private Texture bgTexture;
         private Texture loadingBg;
@@ -133,7 +133,7 @@ namespace EVVONEX.Core
             rectBgProgress = new Rect(120 * scaleX, halfHigh + 280 * scaleY, 1000 * scaleX, 22 * scaleY);
             // The fill starts 3 units inside the bar background, and its full width of 993 is
             // scaled by the progress fraction.
-            rectProgress = new Rect(123 * scaleX, halfHigh + 283 * scaleY, progressWidth * scaleX * bloodVlaue, 16 * scaleY);
+            rectProgress = new Rect(123 * scaleX, halfHigh + 283 * scaleY, progressWidth * scaleX * progressValue, 16 * scaleY);
 
             rectCurVersion = new Rect(halfWidth + 220 * scaleX, halfHigh + 286 * scaleY, 60 * scaleX, 60 * scaleY);
             rectTargetVersion = new Rect(halfWidth + 480 * scaleX, halfHigh + 286 * scaleY, 60 * scaleX, 60 * scaleY);
@@ -166,11 +166,11 @@ namespace EVVONEX.Core
             {
                 GUI.Label(rectTextTip, GameTips.DealRes(), txtStyle);
             }
-            else if (bloodVlaue == 0)
+            else if (progressValue == 0)
             {
                 GUI.Label(rectTextTip, GameTips.Loading_Req(), txtStyle);
             }
-            else if (bloodVlaue > 0 && bloodVlaue < 1)
+            else if (progressValue > 0 && progressValue < 1)
             {
                 // A non-empty optional tip replaces the update text and is drawn in its own rect.
                 if (optionalTip == string.Empty)
@@ -240,11 +240,11 @@ namespace EVVONEX.Core
             // After finishing, later progress reports are ignored so the bar stays full.
             if (bFinish)
                 return;
-            bloodVlaue = progress;
+            progressValue = progress;
             // "P" formats the fraction as a percentage. For example, 0.5 is shown as 50 percent,
             // with the exact form depending on culture.
             progressText = progress.ToString("P");
-            rectProgress.width = progressWidth * scaleX * bloodVlaue;
+            rectProgress.width = progressWidth * scaleX * progressValue;
             // The bar only shows for positive progress when the current tip type is not
             // NewVersion.
             if (progress > 0 && loadTipType != ELoadTipType.NewVersion)

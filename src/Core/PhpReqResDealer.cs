@@ -283,8 +283,8 @@ namespace EVVONEX.Core
         // 删除不需要的缓存文件
         private void DeleteUnneedRes() {
             while (hotToDelQueue.Count > 0) {
-                FileInfoData mWWW = hotToDelQueue.Dequeue();
-                LoadResPolicy.RemovePersistentHotResInfo(mWWW);
+                FileInfoData fid = hotToDelQueue.Dequeue();
+                LoadResPolicy.RemovePersistentHotResInfo(fid);
             }
         }
         // 开始下载资源

@@ -268,8 +268,8 @@ namespace EVVONEX.Core
 
                 // A cached info file is reused only when its stored version equals Config.version.
                 // Otherwise it is fetched again.
-                var version = string.Equals(cont.Version, Config.version);
-                if (version)
+                var isSameVersion = string.Equals(cont.Version, Config.version);
+                if (isSameVersion)
                 {
                     AnalyseInfoData(cont.Content, true);
                 }

@@ -30,12 +30,12 @@ namespace EVVONEX.UI
 		public void StartLoadRes ()
 		{
 			string path = PathManager.UITexturePath (atlasName);
-			ResRequest rr = new ResRequest (path, LoadTextFinish, true);
+			ResRequest rr = new ResRequest (path, LoadTextureFinish, true);
 			TextureLab.Instance.RequestRes (rr);
 		}
 
 		//纹理资源加载完成
-		private void LoadTextFinish (string name, object obj)
+		private void LoadTextureFinish (string name, object obj)
 		{
 			AssetBundle ab = obj as AssetBundle;
 			if (ab == null) {
