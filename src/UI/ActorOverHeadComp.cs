@@ -265,7 +265,7 @@ namespace EVVONEX.UI
             }
             else if (CrossManager.Instance.IsInvadeState())
             {
-                if (actor.ActData.invadeID == 2)
+                if (actor.ActData.invadeID == (int)EInvadeSide.invade)
                 {
                     serverType = TextTable.GetTextByID(203705);
                     color = ColorString.green;
@@ -275,7 +275,7 @@ namespace EVVONEX.UI
                     color = ColorString.red;
                 }
             }
-            else if (actor.ActData.invadeID == 2){
+            else if (actor.ActData.invadeID == (int)EInvadeSide.invade){
                 color = ColorString.red;
             }
             else
@@ -384,9 +384,9 @@ namespace EVVONEX.UI
             }
             if (StoryManager.Instance.IsPlaying())
             {
-                return actor.IsInMarryStory ? "#49FF70FF" : "#FFFFFFFF";
+                return actor.IsInMarryStory ? "#49FF70FF" : ColorString.white2S;
             }
-            return actor.IsUnderPlayControl ? "#49FF70FF" : "#FFFFFFFF";
+            return actor.IsUnderPlayControl ? "#49FF70FF" : ColorString.white2S;
         }
 
         private void OnRedNameStateChange()

@@ -43,7 +43,7 @@ namespace EVVONEX.UI
                 nname = "--";
             }
             OnLineItemData oinfo = actor.ActData as OnLineItemData;
-            string color = "#fcf7f6";
+            string color = ColorString.whiteS;
             if (oinfo != null)
             {
                 color = oinfo.GetTextColor();
