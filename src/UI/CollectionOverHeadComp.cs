@@ -15,7 +15,7 @@ namespace EVVONEX.UI
         private const string timeID = "time_txt";
         private const string playerhudID = "common_collect_hud";
         private const string stateID = "state_txt";
-        private CusProtobuf.TotemECont totemConfig;
+        private TotemECont totemConfig;
         private float lastShowTime = 0f;
         private static string addText;
         public CollectionOverHeadComp()
@@ -127,12 +127,12 @@ namespace EVVONEX.UI
             CollectionData data = actor.ActData as CollectionData;
             // The countdown text is refreshed at most once per second; lastShowTime 0 forces the
             // first update.
-            if (totemConfig != null && (lastShowTime == 0 ||UnityEngine.Time.time - lastShowTime >= 1f))
+            if (totemConfig != null && (lastShowTime == 0 ||Time.time - lastShowTime >= 1f))
             {
                 float ltime = BossManager.Instance.GetRefreshTime(data.collectBossId);
                 string showtimestr = ChangeFloatTimeToDspTimeString(ltime);
                 hudComp.SetTextByID(timeID, showtimestr);
-                lastShowTime = UnityEngine.Time.time;
+                lastShowTime = Time.time;
             }
         }
 
