@@ -161,8 +161,7 @@ namespace EVVONEX.Core
         /// </summary>
         private int GetLength(string s)
         {
-            string temp = s;
-            int tempLength = temp.Length;
+            int tempLength = s.Length;
             tempLength = tempLength % 31;
             return tempLength;
         }
